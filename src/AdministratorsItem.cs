@@ -51,8 +51,8 @@ public class AdministratorsItem : ItemBase
         lblSkillValue = GameTools.FindComponent<Text>(transform, "GroupInfo/lblSKillValue");
         btnWorkState = GameTools.FindComponent<Button>(transform, "btnWorkState");
         lblWorkState = GameTools.FindComponent<Text>(transform, "btnWorkState/lblText");
-        sldTime = GameTools.FindComponent<Slider>(transform, "GroupInfo/SliderCd");
-        sldCD = GameTools.FindComponent<Slider>(transform, "GroupInfo/SliderTime");
+        sldTime = GameTools.FindComponent<Slider>(transform, "GroupInfo/SliderTime");
+        sldCD = GameTools.FindComponent<Slider>(transform, "GroupInfo/SliderCd");
         btnSell = GameTools.FindComponent<Button>(transform, "btnSell");
     }
     protected override void RegisterEvent()

@@ -186,7 +186,7 @@ public class AdministratorsView : ViewBase
         workItem.gameObject.SetActive(workItemData != null);
         if (workItemData != null)
         {
-            workItem.RefreshItem(workItemData);
+            workItem.RefreshItem(workItemData, 0);
         }
 
         lblGoldValue.text = GameTools.GoldToString(createAdminSpend);

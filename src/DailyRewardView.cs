@@ -152,7 +152,7 @@ public class DailyRewardView : ViewBase
         switch (SelectItem.Data.RewardType)
         {
             case RewardType.Gold:
-                Singletons<Playerinfo>.Instance.Gold += SelectItem.Data.Data.Num;
+                Singletons<Playerinfo>.Instance.Gold += SelectItem.Data.Data.Num * NumericalFormula.GetScendGoldByMine(GameTools.GetNowMine.Data.ID, true);
                 info.isBigIcon = false;
                 info.iconName = string.Empty;
                 info.icon = ResourceManager.LoadTextureByMainland("UI_Icon_Cu02");

@@ -103,7 +103,7 @@ public class DoubleView : ViewBase {
 	{
 		PlaySoundManager.PlayButtonSound();
 		// The video button is handed to the ad call along with the DoubleUp trigger.
-		SDKManager.Instance.ShowRewardAd(ZALBEDORPoints.ADTrigger.DoubleUp, btnVideo);
+		SDKManager.Instance.ShowRewardAd(XALPoints.ADTrigger.DoubleUp, btnVideo);
 		GuideManager.instance.CloseGuide(8, true);
 	}
 	/// <summary>

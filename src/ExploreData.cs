@@ -49,15 +49,14 @@ public class ExploreData
         set
         {
             time = value;
-            // Only an exact 0 raises OnEndExplore. A negative value is clamped to 0 below without
-            // raising the event, so it must be assigned 0 to end.
-            if (time==0)
-            {
-                EventDispatcher.Instance.InvokeTrigger("OnEndExplore", null);
-            }
+            // A negative value is clamped to 0 first, so time running out while away also ends it.
             if (time<0)
             {
                 time = 0;
+            }
+            if (time==0)
+            {
+                EventDispatcher.Instance.InvokeTrigger("OnEndExplore", null);
             }
         }
     }

@@ -252,7 +252,7 @@ public class GroupObsItem : MonoBehaviour
 
     private void OnBtnVideoClick()
     {
-        SDKManager.Instance.ShowRewardAd(ZALBEDORPoints.ADTrigger.UnlockMineLayer, btnVideo);
+        SDKManager.Instance.ShowRewardAd(XALPoints.ADTrigger.UnlockMineLayer, btnVideo);
     }
 
     /// <summary>

@@ -118,7 +118,7 @@ public class GroupSellView : MonoBehaviour
     {
         PlaySoundManager.PlayButtonSound();
         // The sale happens only through DoReward. Clicking only requests the ad.
-        SDKManager.Instance.ShowRewardAd(ZALBEDORPoints.ADTrigger.SellAdmin, btnAllSell);
+        SDKManager.Instance.ShowRewardAd(XALPoints.ADTrigger.SellAdmin, btnAllSell);
     }
 
     /// <summary>

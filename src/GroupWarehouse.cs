@@ -419,6 +419,7 @@ public class GroupWarehouse : GroupTopBase<WarehouseWorker>
 
     public void PlayAdmin()
     {
+        if (yieldPlayAdmin == null && Data.NowWorkAdmin != null) yieldPlayAdmin = StartCoroutine(YieldPlayAdmin());
     }
 
 

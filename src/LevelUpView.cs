@@ -2,15 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
-class HaveInfo
-{
-    public GameObject obj;
-    public Image picBg;
-    public Image picIcon;
-    public Text lblInfo;
-    public Text lblNum;
-}
-
 /// <summary>
 /// Upgrade panel for one worker group, chosen by actorType and, for MiningArea, by layer. It
 /// previews the stats for the selected number of levels, then spends gold to apply them.

@@ -205,6 +205,7 @@ public class MineItem : ItemBase {
     }
 
     private void OnGoldChange(object value) {
+        RefreshItemMine();
     }
 
 
@@ -514,6 +515,7 @@ public class MineItem : ItemBase {
     }
     //播放管理员动画
     public void PlayAdmin() {
+        if (yieldPlayAdmin == null && miner.NowWorkAdmin != null) yieldPlayAdmin = StartCoroutine(YieldPlayAdmin());
     }
 
     private IEnumerator YieldPlayAdmin() {

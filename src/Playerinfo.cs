@@ -686,7 +686,7 @@ public class Playerinfo : Singletons<Playerinfo>
             {
                 rerollExpeditionsCDTime = 0;
             }
-            PlayerPrefsTools.SetData("RerollExpeditionsCDTime_", value);
+            PlayerPrefsTools.SetData("RerollExpeditionsCDTime_", rerollExpeditionsCDTime);
         }
     }
     #endregion

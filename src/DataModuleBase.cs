@@ -1,0 +1,9 @@
+/// <summary>
+/// Base of every data module that DataModuleManger holds.
+/// </summary>
+public class DataModuleBase
+{
+    public DataModuleBase()
+    {
+    }
+}

@@ -1,0 +1,11 @@
+namespace LocalModels.Bean
+{
+    /// <summary>
+    /// The ability multiplier after a number of mine resets. Row of Resources/Config/ResetGame_Item.json.
+    /// </summary>
+    public class ResetGame_Item
+    {
+        public int ResetCount;
+        public float ResetMultiple;
+    }
+}
