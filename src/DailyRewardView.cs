@@ -187,7 +187,7 @@ public class DailyRewardView : ViewBase
                 break;
             case RewardType.ScienceCoin:
                 ItemDataItem newItem = Singletons<DataModuleManger>.Instance.GetDataModule<ItemDataModule>().GetDataByID(SelectItem.Data.Data.RewardItemID);
-                Singletons<Playerinfo>.Instance.ScienceCoin += SelectItem.Data.Data.Num;
+                Singletons<Playerinfo>.Instance.AddScienceCoin(SelectItem.Data.Data.RewardItemID - 4002, SelectItem.Data.Data.Num);
                 info.isBigIcon = false;
                 info.iconName = SelectItem.Data.Data.Icon;
                 info.isDes = true;

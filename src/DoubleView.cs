@@ -81,12 +81,12 @@ public class DoubleView : ViewBase {
 		if(GameTools.IsAllUnlockByMainland(-1))
 		{
 			lblText.text = "<color=#64CA0F>x" + Singletons<Playerinfo>.Instance.IncomeMultiple + " income</color>" + " in the " + GameTools.GetNowMainland.Data.Name  
-				+ "for " + GameTools.TimeToString(out h, out m, out s  ,Singletons<Playerinfo>.Instance.AddDoubleIncomeTimeValue);
+				+ " for " + GameTools.TimeToString(out h, out m, out s  ,Singletons<Playerinfo>.Instance.AddDoubleIncomeTimeValue);
 		}
 		else
 		{
 			lblText.text = "<color=#64CA0F>x" + Singletons<Playerinfo>.Instance.IncomeMultiple + " income</color>" + " in the " + GameTools.GetNowMine.Data.Name  
-				+ "for " + GameTools.TimeToString(out h, out m, out s  ,Singletons<Playerinfo>.Instance.AddDoubleIncomeTimeValue);
+				+ " for " + GameTools.TimeToString(out h, out m, out s  ,Singletons<Playerinfo>.Instance.AddDoubleIncomeTimeValue);
 		}
 	}
 

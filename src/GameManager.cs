@@ -153,8 +153,9 @@ public class GameManager
             SaveData();
         }
 		// The offline timestamp is written before the switch, so time away is measured from this
-		// moment.
+		// moment; the quit stamp too, so the restart does not take the last time away off again.
 		PlayerPrefsTools.SetData(PlayerPrefsTools.MineOffLine, GameTools.GetTime(true, false).ToString());
+		PlayerPrefsTools.SetData("Application_Quit_Time_", GameTools.GetTime(true, false).ToString());
 		Singletons<DataModuleManger>.Instance.GetDataModule<MineDataModule>().OnChangeMine(minData);
         // Saved again after OnChangeMine, so the state it changes is stored before the scene is
         // cleared.
@@ -279,6 +280,9 @@ public class GameManager
 			}
 			for (int i = 0; i < itemKeyList.Count; i++)
 			{
+				// -10 lasts for good, as GetUseItem keeps it.
+				if (Singletons<Playerinfo>.Instance.DicUseStrengthenItem[itemKeyList[i]] == -10)
+					continue;
 				Singletons<Playerinfo>.Instance.DicUseStrengthenItem[itemKeyList[i]] -= time;
 				if (Singletons<Playerinfo>.Instance.DicUseStrengthenItem[itemKeyList[i]] < 0)
 				{

@@ -141,7 +141,7 @@ public class GiftInfoView : ViewBase
 				{
 					haveInfoArray[i].picIcon.sprite = ResourceManager.LoadTexture("UI_Icon_Cu01");
 					haveInfoArray[i].lblNum.text = "X 1";
-					haveInfoArray[i].lblInfo.text = data.listReward[i].num + "Super Cash";
+					haveInfoArray[i].lblInfo.text = data.listReward[i].num + " Super Cash";
 				}
 					break;
 				case RewardType.Gold:

@@ -9,11 +9,6 @@ using UnityEngine.UI;
 /// </summary>
 public class MapView : ViewBase
 {
-    /// <summary>
-    /// A reset costs the unlock price of this shaft, once more for every earlier reset.
-    /// </summary>
-    private const int ResetSpendLayer = 10;
-
     private Button btnClose;
     private Button btnCollect;
     private Button btnUpAll;
@@ -160,14 +155,13 @@ public class MapView : ViewBase
     }
 
     /// <summary>
-    /// Shaft ResetSpendLayer's unlock price on the mine's mainland × (resets so far + 1) × the
-    /// research discount ResetGameSpend.
+    /// The ResetGame table's ResetSpend for the mine's resets so far × the research discount
+    /// ResetGameSpend.
     /// </summary>
     private static double GetResetSpend(int mineID)
     {
-        MineDataItem mine = GameTools.GetMineByID(mineID);
-        double spend = Singletons<DataModuleManger>.Instance.GetDataModule<MineLayerInfoDataModule>().GetDataByLayer(ResetSpendLayer).UnlockSpend(mine.MainlandId);
-        return spend * (Singletons<Playerinfo>.Instance.GetResetGameCount(mineID) + 1) * Singletons<Playerinfo>.Instance.ScienceCoinAttribute.ResetGameSpend;
+        int count = Singletons<Playerinfo>.Instance.GetResetGameCount(mineID);
+        return Singletons<DataModuleManger>.Instance.GetDataModule<ResetGameDataModule>().GetDataByCount(count).ResetSpend * Singletons<Playerinfo>.Instance.ScienceCoinAttribute.ResetGameSpend;
     }
 
     /// <summary>

@@ -364,6 +364,10 @@ public class Playerinfo : Singletons<Playerinfo>
         AddConsumeScienceCoin(3, -consumeValue3);
         PlayerPrefsTools.SetData("ScienceCoinAttribute", string.Empty);
         scienceCoinAttribute = new ScienceCoinAttribute();
+        // Research also raised these directly, so they go back to their defaults too.
+        IncomeMultiple = 2;
+        MaxDoubleIncomeTime = 72000;
+        AddDoubleIncomeTimeValue = 14400;
 
     }
 

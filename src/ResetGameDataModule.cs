@@ -25,7 +25,14 @@ public class ResetGameDataModule : DataModuleBase
     /// </summary>
     public ResetGameDataItem GetNowMineNowResetGameData()
     {
-        int count = Singletons<Playerinfo>.Instance.GetResetGameCount(GameTools.GetNowMine.Data.ID);
+        return GetDataByCount(Singletons<Playerinfo>.Instance.GetResetGameCount(GameTools.GetNowMine.Data.ID));
+    }
+
+    /// <summary>
+    /// The row for a reset count. A count past the table keeps the last row.
+    /// </summary>
+    public ResetGameDataItem GetDataByCount(int count)
+    {
         for (int i = 0; i < listData.Count; i++)
         {
             if (listData[i].Data.ResetCount == count)

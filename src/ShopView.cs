@@ -197,6 +197,11 @@ public class ShopView : ViewBase
         groupBoxInfo = GameTools.FindComponent<GroupBoxInfo>(transform, "GroupBoxInfo");
 
         groupUsePrompt = GameTools.FindComponent<GroupUsePrompt>(transform, "GroupUsePrompt");
+
+        // The three dialogs start hidden; a buy click shows them.
+        groupInfo.gameObject.SetActive(false);
+        groupBoxInfo.gameObject.SetActive(false);
+        groupUsePrompt.gameObject.SetActive(false);
     }
 
     protected override void RegisterEvent()
@@ -598,7 +603,7 @@ public class ShopView : ViewBase
                 lblInfoDes.gameObject.SetActive(true);
                 ShopStrengthenItem item = shop as ShopStrengthenItem;
                 string str1, str2, str3;
-                lblInfoDes.text = item.DataTemp.Data.Multiple + "x income for " + GameTools.TimeToString(out str1, out str2, out str3, item.DataTemp.Data.Time) + "in all farmer";
+                lblInfoDes.text = item.DataTemp.Data.Multiple + "x income for " + GameTools.TimeToString(out str1, out str2, out str3, item.DataTemp.Data.Time) + " in all farmer";
                 picInfoIcon.sprite = ResourceManager.LoadTexture(item.DataTemp.Data.Icon);
                 if (item.ShopData.Data.ItemID == 3001 && !GuideManager.instance.CheckGuidePlay(7))
                 {

@@ -50,7 +50,7 @@ public class PaymentManager : MonoBehaviour
                     player.AddBoxItem(itemId, num);
                     break;
                 case RewardType.ScienceCoin:
-                    player.ScienceCoin += num;
+                    player.AddScienceCoin(itemId - 4002, num);
                     break;
                 case RewardType.StrengthenItem:
                     player.AddStrengthenItem(itemId, num);
