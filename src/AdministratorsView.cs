@@ -57,6 +57,8 @@ public class AdministratorsView : ViewBase
         content = transform.Find("GroupBackGround/GroupIdle/GroupList/Scroll View/Viewport/Content");
         scroll = GameTools.FindComponent<RectTransform>(transform, "GroupBackGround/GroupIdle/GroupList/Scroll View");
         groupSell = GameTools.FindComponent<GroupSellView>(transform, "GroupSell");
+        // The sell dialog starts hidden; a sell click shows it.
+        groupSell.gameObject.SetActive(false);
         btnCreateAdmin = GameTools.FindComponent<Button>(transform, "GroupBackGround/GroupIdle/btnCreateAdmin");
         lblCreateAdminText = GameTools.FindComponent<Text>(transform, "GroupBackGround/GroupIdle/btnCreateAdmin/Text");
         lblGoldValue = GameTools.FindComponent<Text>(transform, "GroupBackGround/GroupIdle/lblGoldValue");

@@ -76,6 +76,11 @@ public class ExploreView : ViewBase {
 		picWindowIcon = GameTools.FindComponent<Image>(this.transform, "GroupView/WindownBoxView/GroupInfo/picIcon");
 		lblWindewDes = GameTools.FindComponent<Text>(this.transform, "GroupView/WindownBoxView/GroupInfo/picDes/lblDes");
 		btnWindowClose = GameTools.FindComponent<Button>(this.transform, "GroupView/WindownBoxView/picMask");
+		// The list, the prompts and the reward window start hidden; their buttons show them.
+		groupList.SetActive(false);
+		groupPrompt.SetActive(false);
+		groupRole.SetActive(false);
+		windownBoxView.gameObject.SetActive(false);
 		planeAni = GameTools.FindComponent<SpineOrderInView>(this.transform, "GroupAnimation/Plane/Spine");
 		bgAni =  GameTools.FindComponent<Animator>(this.transform, "GroupAnimation/BG");
 

@@ -134,7 +134,6 @@ public class Miner
 
     /// <summary>
     /// Starting the obstacle timer (OnTime) sets UnLockTime from the layer table and research.
-    /// Unlocking raises the mine's NowLayerCount to this layer, so the elevator visits it.
     /// </summary>
     public MineLockType MineLockType
     {
@@ -146,14 +145,6 @@ public class Miner
             {
                 MineLayerInfoDataItem info = Singletons<DataModuleManger>.Instance.GetDataModule<MineLayerInfoDataModule>().GetDataByLayer(layer);
                 UnLockTime = Mathf.FloorToInt(info.Data.RemoveObstaclesTime * Singletons<Playerinfo>.Instance.ScienceCoinAttribute.RemoveObsTime);
-            }
-            else if (value == MineLockType.Unlock)
-            {
-                MineDataItem mine = GameTools.GetMineByID(mineId);
-                if (mine.NowLayerCount < layer)
-                {
-                    mine.NowLayerCount = layer;
-                }
             }
         }
     }

@@ -107,6 +107,9 @@ public class ScienceCoinView : ViewBase
         picBuyIcon = GameTools.FindComponent<Image>(transform, "GroupBuy/GroupInfo/lblBuyCount/picIcon");
         btnBuy = GameTools.FindComponent<Button>(transform, "GroupBuy/GroupInfo/btnBuy");
         lblPrice = GameTools.FindComponent<Text>(transform, "GroupBuy/GroupInfo/btnBuy/lblPrice");
+        // The reset and buy dialogs start hidden; their buttons show them.
+        groupReset.SetActive(false);
+        groupBuy.SetActive(false);
         // Hands the item list's Gesture to ViewManager.
         Singletons<ViewManager>.Instance.ScienceCoin = GameTools.FindComponent<Gesture>(transform, "GroupScienceCoin/ScienceCoin");
         groupLock = transform.Find("GroupLock").gameObject;
