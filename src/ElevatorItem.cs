@@ -162,7 +162,7 @@ public class ElevatorItem :MonoBehaviour
         if (roleCard.DataTemp.ActorType == ActorType.ElevatorWorker)
         {
             float speed = 1;
-            if (Data.NowWorkAdmin != null && Data.NowWorkAdmin.IsUseSkill && Data.NowWorkAdmin.AdministratorsTemp.SkillType == AdministratorsSkillType.升降机工人移动速度)
+            if (Data.NowWorkAdmin != null && Data.NowWorkAdmin.IsUseSkill && Data.NowWorkAdmin.AdministratorsTemp.SkillType == SkillType.MoveSpeed)
             {
                 speed = Data.NowWorkAdmin.AdministratorsTemp.GetSkillValue();
             }
@@ -217,7 +217,7 @@ public class ElevatorItem :MonoBehaviour
                 if (workerState == WorkerState.Forward)
                 {
                     float speed = 1;
-                    if (Data.NowWorkAdmin != null && Data.NowWorkAdmin.IsUseSkill && Data.NowWorkAdmin.AdministratorsTemp.SkillType == AdministratorsSkillType.升降机工人移动速度)
+                    if (Data.NowWorkAdmin != null && Data.NowWorkAdmin.IsUseSkill && Data.NowWorkAdmin.AdministratorsTemp.SkillType == SkillType.MoveSpeed)
                     {
                         speed = Data.NowWorkAdmin.AdministratorsTemp.GetSkillValue();
                     }
@@ -352,7 +352,7 @@ public class ElevatorItem :MonoBehaviour
                     {
                         nowLayer++;
                         speed = 1;
-                        if (Data.NowWorkAdmin != null && Data.NowWorkAdmin.IsUseSkill && Data.NowWorkAdmin.AdministratorsTemp.SkillType == AdministratorsSkillType.升降机工人移动速度)
+                        if (Data.NowWorkAdmin != null && Data.NowWorkAdmin.IsUseSkill && Data.NowWorkAdmin.AdministratorsTemp.SkillType == SkillType.MoveSpeed)
                         {
                             speed = Data.NowWorkAdmin.AdministratorsTemp.GetSkillValue();
                         }
@@ -364,7 +364,7 @@ public class ElevatorItem :MonoBehaviour
                     else
                     {
                         speed = 1;
-                        if (Data.NowWorkAdmin != null && Data.NowWorkAdmin.IsUseSkill && Data.NowWorkAdmin.AdministratorsTemp.SkillType == AdministratorsSkillType.升降机工人移动速度)
+                        if (Data.NowWorkAdmin != null && Data.NowWorkAdmin.IsUseSkill && Data.NowWorkAdmin.AdministratorsTemp.SkillType == SkillType.MoveSpeed)
                         {
                             speed = Data.NowWorkAdmin.AdministratorsTemp.GetSkillValue();
                         }
@@ -444,7 +444,7 @@ public class ElevatorItem :MonoBehaviour
                         IsWork = false;
                     }
                     speed = 1;
-                    if (Data.NowWorkAdmin != null && Data.NowWorkAdmin.IsUseSkill && Data.NowWorkAdmin.AdministratorsTemp.SkillType == AdministratorsSkillType.升降机工人移动速度)
+                    if (Data.NowWorkAdmin != null && Data.NowWorkAdmin.IsUseSkill && Data.NowWorkAdmin.AdministratorsTemp.SkillType == SkillType.MoveSpeed)
                     {
                         speed = Data.NowWorkAdmin.AdministratorsTemp.GetSkillValue();
                     }

@@ -26,7 +26,7 @@ public class ElevatorWorkerDataItem : DataItemBase
     /// </summary>
     public float GetMoveSpeed(Administrators admin)
     {
-        if (admin != null&&admin.IsWork && admin.IsUseSkill && admin.AdministratorsTemp.SkillType==AdministratorsSkillType.MOVE_SPEED)
+        if (admin != null&&admin.IsWork && admin.IsUseSkill && admin.AdministratorsTemp.SkillType==SkillType.MoveSpeed)
         {
             return data.MoveSpeed * admin.AdministratorsTemp.GetSkillValue();
         }

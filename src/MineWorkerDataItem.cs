@@ -25,7 +25,7 @@ public class MineWorkerDataItem : DataItemBase
     /// </summary>
     public float GetMoveSpeed(Administrators admin)
     {
-        if (admin != null && admin.IsUseSkill && admin.AdministratorsTemp.SkillType == AdministratorsSkillType.MOVE_SPEED)
+        if (admin != null && admin.IsUseSkill && admin.AdministratorsTemp.SkillType == SkillType.MoveSpeed)
         {
             return data.MoveSpeed * admin.AdministratorsTemp.GetSkillValue();
         }

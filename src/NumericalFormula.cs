@@ -712,11 +712,29 @@ public static class NumericalFormula
         return result * num;
     }
 
+    /// <summary>
+    /// Keeps the worker ability pool as "mine,actor,layer,level,value;" entries, leaving out the
+    /// -1 (not cached) ones.
+    /// </summary>
     public static void SavePool()
     {
+        System.Text.StringBuilder str = new System.Text.StringBuilder();
+        foreach (var mine in GameManager.Instance.dicPool.DicWorkerAbilityPool)
+            foreach (var actor in mine.Value)
+                foreach (var layer in actor.Value)
+                    foreach (var level in layer.Value)
+                        if (level.Value != -1)
+                            str.Append(mine.Key + "," + (int)actor.Key + "," + layer.Key + "," + level.Key + "," + level.Value.ToString("R", System.Globalization.CultureInfo.InvariantCulture) + ";");
+        PlayerPrefsTools.SetData("DicWorkerAbilityPool_", str.ToString());
     }
 
     public static void GetPool()
     {
+        string[] temp = PlayerPrefsTools.GetString("DicWorkerAbilityPool_", string.Empty).Split(new char[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
+        for (int i = 0; i < temp.Length; i++)
+        {
+            string[] value = temp[i].Split(',');
+            GameManager.Instance.dicPool.SetWorkerAbilityForPool((ActorType)int.Parse(value[1]), int.Parse(value[2]), int.Parse(value[3]), double.Parse(value[4], System.Globalization.CultureInfo.InvariantCulture), int.Parse(value[0]));
+        }
     }
 }

@@ -7,8 +7,4 @@ public enum SkillType
     MoveSpeed = 1,
     WorkerAbility = 2,
     WorkSpeed = 3,
-    /// <summary>
-    /// Older name of MoveSpeed used by the worker items.
-    /// </summary>
-    WokerModSpeed = MoveSpeed,
 }

@@ -88,7 +88,7 @@ public class WarehouseItem : MonoBehaviour
                 {
                     float playTime = 1;
                     if (data.NowWorkAdmin != null && data.NowWorkAdmin.IsUseSkill
-                      && data.NowWorkAdmin.AdministratorsTemp.SkillType == SkillType.WokerModSpeed)
+                      && data.NowWorkAdmin.AdministratorsTemp.SkillType == SkillType.MoveSpeed)
                     {
                         //运输速度加倍
                         playTime = data.NowWorkAdmin.AdministratorsTemp.GetSkillValue();
@@ -261,7 +261,7 @@ public class WarehouseItem : MonoBehaviour
                         unloadAllTime = loadAllTime;
                         float playTime = 1;
                         if (data.NowWorkAdmin != null && data.NowWorkAdmin.IsUseSkill
-                          && data.NowWorkAdmin.AdministratorsTemp.SkillType == SkillType.WokerModSpeed)
+                          && data.NowWorkAdmin.AdministratorsTemp.SkillType == SkillType.MoveSpeed)
                         {
                             //运输速度加倍
                             playTime = data.NowWorkAdmin.AdministratorsTemp.GetSkillValue();
@@ -312,7 +312,7 @@ public class WarehouseItem : MonoBehaviour
                         {
                             float playTime = 1;
                             if (data.NowWorkAdmin != null && data.NowWorkAdmin.IsUseSkill
-                              && data.NowWorkAdmin.AdministratorsTemp.SkillType == SkillType.WokerModSpeed)
+                              && data.NowWorkAdmin.AdministratorsTemp.SkillType == SkillType.MoveSpeed)
                             {
                                 //运输速度加倍
                                 playTime = data.NowWorkAdmin.AdministratorsTemp.GetSkillValue();

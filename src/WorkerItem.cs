@@ -88,7 +88,7 @@ public class WorkerItem : MonoBehaviour
                     // no skill applies.
                     if (miner.NowWorkAdmin != null
                     && miner.NowWorkAdmin.IsUseSkill
-                    && miner.NowWorkAdmin.AdministratorsTemp.SkillType == SkillType.WokerModSpeed)
+                    && miner.NowWorkAdmin.AdministratorsTemp.SkillType == SkillType.MoveSpeed)
                     {
                         //移动速度提升
                         timeMoveScale = miner.NowWorkAdmin.AdministratorsTemp.GetSkillValue();
@@ -199,7 +199,7 @@ public class WorkerItem : MonoBehaviour
                     {
                         if (miner.NowWorkAdmin != null
                         && miner.NowWorkAdmin.IsUseSkill
-                        && miner.NowWorkAdmin.AdministratorsTemp.SkillType == SkillType.WokerModSpeed)
+                        && miner.NowWorkAdmin.AdministratorsTemp.SkillType == SkillType.MoveSpeed)
                         {
                             //移动速度提升
                             timeMoveScale = miner.NowWorkAdmin.AdministratorsTemp.GetSkillValue();

@@ -160,6 +160,13 @@ public class MineTests
         Assert.True((double)Mine(game).miningArea.GetMinerByLayer(1).CumulativeMine > 0);
         game.Quit();
         Assert.Contains("1,11,4,0,", game.Prefs());
+
+        // The save string brings back the same shaft, hire count and working manager.
+        dynamic area = Mine(new GameSession(game.DataDir)).miningArea;
+        Assert.Equal(11, (int)area.GetMinerByLayer(1).Level);
+        Assert.Equal(2, (int)area.CreateAdminCount);
+        Assert.Equal(1, (int)area.ListAdmin.Count);
+        Assert.True((bool)area.GetMinerByLayer(1).NowWorkAdmin.IsWork);
     }
 
     [Fact]
