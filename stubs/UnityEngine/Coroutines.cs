@@ -18,19 +18,6 @@ namespace UnityEngine
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
 
-    /// <summary>Waits for seconds of unscaled time.</summary>
-    public class WaitForSecondsRealtime : YieldInstruction
-    {
-        internal readonly float seconds;
-
-        public WaitForSecondsRealtime(float time) { seconds = time; }
-    }
-
-    /// <summary>Waits until the end of the current frame.</summary>
-    public sealed class WaitForEndOfFrame : YieldInstruction
-    {
-    }
-
     /// <summary>A running coroutine; yielding it waits for it to finish.</summary>
     public sealed class Coroutine : YieldInstruction
     {
@@ -39,8 +26,6 @@ namespace UnityEngine
         internal bool done;
         internal int frame;
         internal double resumeAt = double.NegativeInfinity;
-        internal bool realtime;
-        internal bool endOfFrame;
         internal Coroutine waitFor;
         internal AsyncOperation waitOp;
         internal readonly List<Coroutine> waiters = new List<Coroutine>();
@@ -64,14 +49,6 @@ namespace UnityEngine
             if (co == null) return;
             co.done = true;
             running.Remove(co);
-        }
-
-        internal static void Stop(MonoBehaviour owner, IEnumerator routine)
-        {
-            foreach (Coroutine co in running.ToArray())
-            {
-                if (ReferenceEquals(co.owner, owner) && co.routine == routine) Stop(co);
-            }
         }
 
         internal static void StopAll(MonoBehaviour owner)
@@ -110,21 +87,12 @@ namespace UnityEngine
                 object y = co.routine.Current;
                 co.frame = Time.frameCount;
                 co.resumeAt = double.NegativeInfinity;
-                co.endOfFrame = false;
                 co.waitFor = null;
                 co.waitOp = null;
                 switch (y)
                 {
                     case WaitForSeconds w:
-                        co.realtime = false;
                         co.resumeAt = Time.timeD + w.seconds;
-                        break;
-                    case WaitForSecondsRealtime r:
-                        co.realtime = true;
-                        co.resumeAt = Time.realtimeD + r.seconds;
-                        break;
-                    case WaitForEndOfFrame _:
-                        co.endOfFrame = true;
                         break;
                     case Coroutine c:
                         if (c.done) continue;
@@ -162,20 +130,10 @@ namespace UnityEngine
         {
             foreach (Coroutine co in running.ToArray())
             {
-                if (co.done || co.endOfFrame || co.waitFor != null || co.frame >= Time.frameCount) continue;
+                if (co.done || co.waitFor != null || co.frame >= Time.frameCount) continue;
                 if (co.waitOp != null && !co.waitOp.isDone) continue;
-                double now = co.realtime ? Time.realtimeD : Time.timeD;
-                if (now + 1e-6 < co.resumeAt) continue;
+                if (Time.timeD + 1e-6 < co.resumeAt) continue;
                 Advance(co);
-            }
-        }
-
-        /// <summary>Resumes coroutines that yielded WaitForEndOfFrame before this point.</summary>
-        internal static void EndOfFrame()
-        {
-            foreach (Coroutine co in running.ToArray())
-            {
-                if (!co.done && co.endOfFrame) Advance(co);
             }
         }
     }

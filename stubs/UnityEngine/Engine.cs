@@ -21,7 +21,7 @@ namespace UnityEngine
         internal static int assetDepth;
         internal static Assembly[] assemblies = new Assembly[0];
 
-        /// <summary>Folder of PlayerPrefs.json (Application.persistentDataPath).</summary>
+        /// <summary>Folder of PlayerPrefs.json.</summary>
         public static string DataDir { get; private set; }
 
         /// <summary>Folder that Resources.Load reads.</summary>
@@ -44,22 +44,20 @@ namespace UnityEngine
             Directory.CreateDirectory(DataDir);
             Engine.assemblies = assemblies;
             PlayerPrefs.Load();
-            var calls = new List<(RuntimeInitializeLoadType type, MethodInfo method)>();
+            var calls = new List<MethodInfo>();
             foreach (Assembly a in assemblies)
             {
                 foreach (Type t in a.GetTypes())
                 {
                     foreach (MethodInfo m in t.GetMethods(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                     {
-                        var attr = m.GetCustomAttribute<RuntimeInitializeOnLoadMethodAttribute>();
-                        if (attr != null) calls.Add((attr.loadType, m));
+                        if (m.GetCustomAttribute<RuntimeInitializeOnLoadMethodAttribute>() != null) calls.Add(m);
                     }
                 }
             }
-            var order = new[] { RuntimeInitializeLoadType.SubsystemRegistration, RuntimeInitializeLoadType.AfterAssembliesLoaded, RuntimeInitializeLoadType.BeforeSplashScreen, RuntimeInitializeLoadType.BeforeSceneLoad, RuntimeInitializeLoadType.AfterSceneLoad };
-            foreach (var call in calls.OrderBy(c => Array.IndexOf(order, c.type)))
+            foreach (MethodInfo call in calls)
             {
-                Guard(() => call.method.Invoke(null, null));
+                Guard(() => call.Invoke(null, null));
             }
         }
 
@@ -68,7 +66,7 @@ namespace UnityEngine
 
         internal static void QueueSceneLoad(int index, AsyncOperation op) => sceneQueue.Add((index, op));
 
-        /// <summary>One frame: Start, Update, coroutines, LateUpdate, then end of frame (WaitForEndOfFrame, scene loads, destroys).</summary>
+        /// <summary>One frame: Start, Update, coroutines, LateUpdate, then end of frame (scene loads, destroys).</summary>
         public static void Step(float deltaTime)
         {
             Time.Advance(deltaTime);
@@ -93,7 +91,6 @@ namespace UnityEngine
             {
                 if (mb.enableCalled && mb.started) Call(mb, "LateUpdate");
             }
-            Coroutines.EndOfFrame();
             var loads = sceneQueue.ToArray();
             sceneQueue.Clear();
             foreach (var load in loads)
@@ -189,8 +186,6 @@ namespace UnityEngine
             go.dontDestroy = false;
             roots.Remove(go);
         }
-
-        internal static int RootIndex(GameObject go) => roots.IndexOf(go);
 
         /// <summary>True when the object belongs to the loaded scene (not an asset, not destroyed).</summary>
         internal static bool InScene(GameObject go) => !go.destroyed && go.transform.root.gameObject.sceneRoot;

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 namespace UnityEngine.Events
 {
     public delegate void UnityAction();
-    public delegate void UnityAction<T0>(T0 arg0);
     public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
 
     /// <summary>Base of events; holds the listeners in the order they were added.</summary>
@@ -14,7 +13,6 @@ namespace UnityEngine.Events
         internal readonly List<Delegate> listeners = new List<Delegate>();
 
         public void RemoveAllListeners() => listeners.Clear();
-        public int GetListenerCount() => listeners.Count;
 
         /// <summary>Calls each listener; an exception is logged and the others still run.</summary>
         protected void Raise(Action<Delegate> call)
@@ -38,16 +36,6 @@ namespace UnityEngine.Events
     public class UnityEvent : UnityEventBase
     {
         public void AddListener(UnityAction call) => listeners.Add(call);
-        public void RemoveListener(UnityAction call) => listeners.Remove(call);
         public void Invoke() => Raise(d => ((UnityAction)d)());
-    }
-
-    /// <summary>Event with one argument.</summary>
-    [Serializable]
-    public class UnityEvent<T0> : UnityEventBase
-    {
-        public void AddListener(UnityAction<T0> call) => listeners.Add(call);
-        public void RemoveListener(UnityAction<T0> call) => listeners.Remove(call);
-        public void Invoke(T0 arg0) => Raise(d => ((UnityAction<T0>)d)(arg0));
     }
 }

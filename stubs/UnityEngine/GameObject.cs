@@ -33,9 +33,7 @@ namespace UnityEngine
         public GameObject gameObject => this;
         public bool activeSelf => activeSelfFlag;
         public bool activeInHierarchy => activeSelfFlag && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
-        public int layer { get; set; }
         public string tag { get; set; } = "Untagged";
-        public bool CompareTag(string t) => tag == t;
 
         public void SetActive(bool value)
         {
@@ -50,10 +48,8 @@ namespace UnityEngine
         {
             foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
             {
-                foreach (Type r in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
-                {
-                    if (r != null && r != type && Find(r) == null) AddComponent(r);
-                }
+                Type r = req.m_Type0;
+                if (r != null && r != type && Find(r) == null) AddComponent(r);
             }
             if (typeof(Transform).IsAssignableFrom(type))
             {

@@ -16,8 +16,6 @@ namespace UnityEngine
 
         public virtual string name { get { return objectName; } set { objectName = value; } }
 
-        public int GetInstanceID() => instanceId;
-
         public override string ToString() => name + " (" + GetType().FullName + ")";
         public override bool Equals(object other) => other is Object o ? this == o : other == null && IsNull(this);
         public override int GetHashCode() => instanceId;
@@ -41,11 +39,6 @@ namespace UnityEngine
             Engine.QueueDestroy(obj, t);
         }
 
-        public static void DestroyImmediate(Object obj)
-        {
-            if (!IsNull(obj)) Engine.DestroyNow(obj);
-        }
-
         /// <summary>Keeps a root object (or a component's root object) alive across scene loads.</summary>
         public static void DontDestroyOnLoad(Object target)
         {
@@ -59,19 +52,11 @@ namespace UnityEngine
             go.dontDestroy = true;
         }
 
-        public static Object Instantiate(Object original) => Clone(original, null, false, null);
-        public static Object Instantiate(Object original, Transform parent) => Clone(original, parent, false, null);
-        public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace) => Clone(original, parent, instantiateInWorldSpace, null);
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Clone(original, null, false, (position, rotation));
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent) => Clone(original, parent, false, (position, rotation));
-        public static T Instantiate<T>(T original) where T : Object => (T)Clone(original, null, false, null);
-        public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Clone(original, parent, false, null);
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object => (T)Clone(original, parent, worldPositionStays, null);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Clone(original, null, false, (position, rotation));
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => (T)Clone(original, parent, false, (position, rotation));
+        public static T Instantiate<T>(T original) where T : Object => (T)Clone(original, null);
+        public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Clone(original, parent);
 
         /// <summary>Deep copy of a GameObject hierarchy (or of a component's object), placed, then woken.</summary>
-        static Object Clone(Object original, Transform parent, bool worldStays, (Vector3 pos, Quaternion rot)? place)
+        static Object Clone(Object original, Transform parent)
         {
             if (IsNull(original)) throw new ArgumentException("The Object you want to instantiate is null.");
             GameObject src = original as GameObject ?? (original as Component)?.gameObject;
@@ -99,7 +84,7 @@ namespace UnityEngine
             }
             clone.name = src.name + "(Clone)";
             Transform ct = clone.transform, st = src.transform;
-            if (parent != null && !worldStays)
+            if (parent != null)
             {
                 ct.SetParent(parent, false);
             }
@@ -107,13 +92,7 @@ namespace UnityEngine
             {
                 ct.position = st.position;
                 ct.rotation = st.rotation;
-                if (parent != null) ct.SetParent(parent, true);
-                else Engine.AddRoot(clone);
-            }
-            if (place.HasValue)
-            {
-                ct.position = place.Value.pos;
-                ct.rotation = place.Value.rot;
+                Engine.AddRoot(clone);
             }
             Engine.Refresh(clone);
             return map[original];
@@ -124,7 +103,6 @@ namespace UnityEngine
             GameObject go = new GameObject(src.name, src.transform is RectTransform ? new[] { typeof(RectTransform) } : new Type[0]);
             go.activeSelfFlag = src.activeSelfFlag;
             go.placeholder = src.placeholder;
-            go.layer = src.layer;
             go.tag = src.tag;
             map[src] = go;
             foreach (Component c in src.components)

@@ -21,7 +21,6 @@ namespace UnityEngine
         public static void SetString(string key, string value) => values[key] = value ?? "";
         public static bool HasKey(string key) => values.ContainsKey(key);
         public static void DeleteKey(string key) => values.Remove(key);
-        public static void DeleteAll() => values.Clear();
 
         /// <summary>Writes every key as {"t": "int|float|string", "v": value}.</summary>
         public static void Save()

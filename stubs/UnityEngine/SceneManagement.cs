@@ -5,8 +5,7 @@ namespace UnityEngine.SceneManagement
 {
     public enum LoadSceneMode
     {
-        Single,
-        Additive
+        Single
     }
 
     /// <summary>A scene by build index.</summary>
@@ -15,9 +14,6 @@ namespace UnityEngine.SceneManagement
         public Scene(int buildIndex) { this.buildIndex = buildIndex; }
 
         public int buildIndex { get; }
-        public string name => buildIndex < 0 ? "" : "Scene" + buildIndex;
-        public bool isLoaded => buildIndex >= 0;
-        public bool IsValid() => buildIndex >= 0;
     }
 
     /// <summary>Loads scenes at the end of the frame and tells sceneLoaded subscribers, who build the scene's objects.</summary>
@@ -27,16 +23,12 @@ namespace UnityEngine.SceneManagement
 
         public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
 
-        public static Scene GetActiveScene() => active;
-
         public static AsyncOperation LoadSceneAsync(int sceneBuildIndex)
         {
             var op = new AsyncOperation();
             Engine.QueueSceneLoad(sceneBuildIndex, op);
             return op;
         }
-
-        public static void LoadScene(int sceneBuildIndex) => LoadSceneAsync(sceneBuildIndex);
 
         /// <summary>Called by the engine after the old scene's objects are gone.</summary>
         internal static void Activate(int index, AsyncOperation op)

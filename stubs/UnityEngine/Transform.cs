@@ -1,12 +1,11 @@
 // Stand-in for the Unity engine: Transform and RectTransform, the scene graph's positions and parent/child links.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
     /// <summary>Position, rotation, scale and the parent/child links of a GameObject.</summary>
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         [SerializeField] internal Vector3 m_LocalPosition;
         [SerializeField] internal Quaternion m_LocalRotation = Quaternion.identity;
@@ -17,7 +16,6 @@ namespace UnityEngine
         public Vector3 localPosition { get { return m_LocalPosition; } set { m_LocalPosition = value; } }
         public Quaternion localRotation { get { return m_LocalRotation; } set { m_LocalRotation = value; } }
         public Vector3 localScale { get { return m_LocalScale; } set { m_LocalScale = value; } }
-        public Vector3 localEulerAngles { get { return m_LocalRotation.eulerAngles; } set { m_LocalRotation = Quaternion.Euler(value); } }
 
         public Vector3 position
         {
@@ -31,13 +29,7 @@ namespace UnityEngine
             set { m_LocalRotation = parentTransform == null ? value : Quaternion.Inverse(parentTransform.rotation) * value; }
         }
 
-        public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-
         public Vector3 lossyScale => parentTransform == null ? m_LocalScale : Vector3.Scale(parentTransform.lossyScale, m_LocalScale);
-
-        public Vector3 up => rotation * Vector3.up;
-        public Vector3 right => rotation * Vector3.right;
-        public Vector3 forward => rotation * Vector3.forward;
 
         public Vector3 TransformPoint(Vector3 p) => position + rotation * Vector3.Scale(lossyScale, p);
 
@@ -49,9 +41,6 @@ namespace UnityEngine
         }
 
         static float Div(float a, float b) => b == 0f ? 0f : a / b;
-
-        public void Translate(Vector3 v) { position += rotation * v; }
-        public void Rotate(Vector3 eulers) { m_LocalRotation = m_LocalRotation * Quaternion.Euler(eulers); }
 
         public Transform parent { get { return parentTransform; } set { SetParent(value, true); } }
 
@@ -97,9 +86,7 @@ namespace UnityEngine
 
         public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
-        public int GetSiblingIndex() => parentTransform == null ? Engine.RootIndex(go) : parentTransform.children.IndexOf(this);
         public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
-        public void SetAsFirstSibling() => SetSiblingIndex(0);
 
         public void SetSiblingIndex(int index)
         {
@@ -107,11 +94,6 @@ namespace UnityEngine
             List<Transform> list = parentTransform.children;
             list.Remove(this);
             list.Insert(Math.Max(0, Math.Min(index, list.Count)), this);
-        }
-
-        public void DetachChildren()
-        {
-            foreach (Transform ch in children.ToArray()) ch.SetParent(null, true);
         }
 
         /// <summary>Child by name or by path "a/b/c". On a placeholder, missing parts are built as blank children.</summary>
@@ -156,17 +138,12 @@ namespace UnityEngine
             }
             return null;
         }
-
-        public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
     }
 
     /// <summary>Transform of a UI element; the anchored position is the local x/y (anchors at the parent's pivot).</summary>
     public class RectTransform : Transform
     {
         [SerializeField] internal Vector2 m_SizeDelta = new Vector2(100, 100);
-        [SerializeField] internal Vector2 m_AnchorMin = new Vector2(0.5f, 0.5f);
-        [SerializeField] internal Vector2 m_AnchorMax = new Vector2(0.5f, 0.5f);
-        [SerializeField] internal Vector2 m_Pivot = new Vector2(0.5f, 0.5f);
 
         public Vector2 anchoredPosition
         {
@@ -174,23 +151,6 @@ namespace UnityEngine
             set { m_LocalPosition = new Vector3(value.x, value.y, m_LocalPosition.z); }
         }
 
-        public Vector3 anchoredPosition3D { get { return m_LocalPosition; } set { m_LocalPosition = value; } }
         public Vector2 sizeDelta { get { return m_SizeDelta; } set { m_SizeDelta = value; } }
-        public Vector2 anchorMin { get { return m_AnchorMin; } set { m_AnchorMin = value; } }
-        public Vector2 anchorMax { get { return m_AnchorMax; } set { m_AnchorMax = value; } }
-        public Vector2 pivot { get { return m_Pivot; } set { m_Pivot = value; } }
-        public Rect rect => new Rect(-m_Pivot.x * m_SizeDelta.x, -m_Pivot.y * m_SizeDelta.y, m_SizeDelta.x, m_SizeDelta.y);
-
-        public void SetSizeWithCurrentAnchors(Axis axis, float size)
-        {
-            if (axis == Axis.Horizontal) m_SizeDelta.x = size;
-            else m_SizeDelta.y = size;
-        }
-
-        public enum Axis
-        {
-            Horizontal,
-            Vertical
-        }
     }
 }
