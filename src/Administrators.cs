@@ -116,6 +116,23 @@ public class Administrators
         return true;
     }
 
+    /// <summary>
+    /// Marks old idle and value working at its post (already set there), and raises
+    /// "OnNowAdminChange" with { actorType, layer }.
+    /// </summary>
+    public static void ChangeWork(Administrators old, Administrators value, ActorType actorType, int layer)
+    {
+        if (old != null)
+        {
+            old.IsWork = false;
+        }
+        if (value != null)
+        {
+            value.IsWork = true;
+        }
+        EventDispatcher.Instance.InvokeTrigger("OnNowAdminChange", new object[] { actorType, layer });
+    }
+
     public string GetSaveStr()
     {
         return adminId + "_" + administratorsTemp.Data.ID + "_" + skillTime + "_" + skillCD + "_" + sellPrice.ToString("R", CultureInfo.InvariantCulture);

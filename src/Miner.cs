@@ -97,20 +97,12 @@ public class Miner
         get { return nowWorkAdmin; }
         set
         {
-            if (nowWorkAdmin == value)
+            if (nowWorkAdmin != value)
             {
-                return;
+                Administrators old = nowWorkAdmin;
+                nowWorkAdmin = value;
+                Administrators.ChangeWork(old, value, ActorType.MiningArea, layer);
             }
-            if (nowWorkAdmin != null)
-            {
-                nowWorkAdmin.IsWork = false;
-            }
-            nowWorkAdmin = value;
-            if (nowWorkAdmin != null)
-            {
-                nowWorkAdmin.IsWork = true;
-            }
-            EventDispatcher.Instance.InvokeTrigger("OnNowAdminChange", new object[] { ActorType.MiningArea, layer });
         }
     }
 

@@ -61,20 +61,12 @@ public class WarehouseWorker : Actor
         get { return nowWorkAdmin; }
         set
         {
-            if (nowWorkAdmin == value)
+            if (nowWorkAdmin != value)
             {
-                return;
+                Administrators old = nowWorkAdmin;
+                nowWorkAdmin = value;
+                Administrators.ChangeWork(old, value, ActorType.WarehouseWorker, 1);
             }
-            if (nowWorkAdmin != null)
-            {
-                nowWorkAdmin.IsWork = false;
-            }
-            nowWorkAdmin = value;
-            if (nowWorkAdmin != null)
-            {
-                nowWorkAdmin.IsWork = true;
-            }
-            EventDispatcher.Instance.InvokeTrigger("OnNowAdminChange", new object[] { ActorType.WarehouseWorker, 1 });
         }
     }
 
