@@ -14,7 +14,7 @@ namespace UnityEngine
     /// <summary>
     /// Loads assets by path under Engine.ResourcesDir. TextAsset: the real .json/.txt/.bytes file.
     /// GameObject or Component: a prefab, built from `path.json` (a prefab description) when it exists, else a
-    /// blank placeholder. Anything else (Sprite, AudioClip...): a blank placeholder named after the path.
+    /// blank placeholder; a description's Transform entry sets the child's own transform (e.g. localPosition). Anything else (Sprite, AudioClip...): a blank placeholder named after the path.
     /// </summary>
     public static class Resources
     {
@@ -91,7 +91,7 @@ namespace UnityEngine
                             Debug.LogError("Prefab description " + file + ": no component type " + typeName);
                             continue;
                         }
-                        Component comp = target.AddComponent(type);
+                        Component comp = typeof(Transform).IsAssignableFrom(type) ? target.transform : target.AddComponent(type);
                         if (desc.TryGetProperty("fields", out JsonElement fields)) fieldSets.Add((comp, fields.Clone()));
                     }
                 }
@@ -158,6 +158,11 @@ namespace UnityEngine
             }
             if (type == typeof(string)) return v.ValueKind == JsonValueKind.String ? v.GetString() : v.GetRawText();
             if (type == typeof(bool)) return v.GetBoolean();
+            if (type == typeof(Vector3))
+            {
+                float[] xyz = v.EnumerateArray().Select(e => e.GetSingle()).ToArray();
+                return new Vector3(xyz[0], xyz[1], xyz[2]);
+            }
             if (v.ValueKind == JsonValueKind.Array)
             {
                 Type element = type.IsArray ? type.GetElementType() : type.GetGenericArguments()[0];

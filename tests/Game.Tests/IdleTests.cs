@@ -13,7 +13,14 @@ public class IdleTests
         game.Run("click btnGoldUnlock");
         Assert.Equal("0", game.Label(Gold));
 
+        // A trip is a walk there, the dig and a walk back. A level-1 miner walks a leg in
+        // 2 / MoveSpeed 2.0 = 1 s and digs ability / speed = 2 s; the box fills as it gets back.
+        double dig = game.Game("NumericalFormula", "GetWorkerAbility", game.Enum("ActorType", "MiningArea"), 1, 1, -1)
+            / game.Game("NumericalFormula", "GetWorkSpeed", game.Enum("ActorType", "MiningArea"), 1, 1, false);
+        Assert.Equal(2.0, dig);
         game.Run("click MineItem1/GroupPoint/btnWork");
+        game.Run("wait 3.9");
+        Assert.Equal("0", game.Label(Box));
         game.Run("wait 20");
         Assert.Equal("10", game.Label(Box));
 
@@ -22,7 +29,11 @@ public class IdleTests
         Assert.Equal("0", game.Label(Box));
         Assert.Equal("0", game.Label("UIRoot/MainView/GroupMine/ElevatorItem/lblGoldValue"));
 
+        // A level-1 warehouse worker walks a leg in 10 / MoveSpeed 4.0 = 2.5 s (less the 3 units
+        // that count as arrived) and loads and unloads 10 at 20/s.
         game.Run("click GroupWarehouse/btnWork");
+        game.Run("wait 5.5");
+        Assert.Equal("0", game.Label(Gold));
         game.Run("wait 20");
         Assert.Equal("10", game.Label(Gold));
     }
@@ -79,7 +90,7 @@ public class IdleTests
         }
     }
 
-    private static void LevelUpFirstShaftToEleven(GameSession game)
+    internal static void LevelUpFirstShaftToEleven(GameSession game)
     {
         game.Singleton("Playerinfo").Gold = 1e6;
         game.Run("click MineItem1/btnLevelUp");
