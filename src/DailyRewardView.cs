@@ -184,6 +184,12 @@ public class DailyRewardView : ViewBase
                 info.desInfo = boxItem.Data.Name;
                 break;
             case RewardType.Admin:
+                AdministratorsDataItem adminItem = Singletons<DataModuleManger>.Instance.GetDataModule<AdministratorsDataModule>().GetDataByID(SelectItem.Data.Data.RewardItemID);
+                GameTools.GetNowActor<Actor>(adminItem.ActorType).AddAdministrators(0, 1, adminItem);
+                info.isBigIcon = false;
+                info.iconName = SelectItem.Data.Data.Icon;
+                info.isDes = true;
+                info.desInfo = adminItem.Data.Name;
                 break;
             case RewardType.ScienceCoin:
                 ItemDataItem newItem = Singletons<DataModuleManger>.Instance.GetDataModule<ItemDataModule>().GetDataByID(SelectItem.Data.Data.RewardItemID);

@@ -71,6 +71,29 @@ public class DailyTests
     }
 
     [Fact]
+    public void TheManagerDayHiresItsManagerForItsWorkerKind()
+    {
+        var game = new GameSession();
+        game.Run("click btnGoldUnlock");
+        game.Singleton("Playerinfo").ListDailyRewardDay.AddRange(new[] { 2, 3, 4, 5 });
+        var next = NextDay(game);
+        Claim(next);
+        Assert.Equal("Rex", next.Label("WindownBoxView/GroupInfo/picDes/lblDes"));
+        Assert.Contains("not interactable", next.Run("click DailyRewardView/GroupBackGround/GroupList/btnCollect"));
+        next.Quit();
+
+        // Row 1231 is a shaft manager: after a restart it is in the shaft's list and works there.
+        var again = new GameSession(next.DataDir);
+        IdleTests.LevelUpFirstShaftToEleven(again);
+        again.Run("click MineItem1/GroupAdmin/btnAdmin");
+        Assert.Equal("Rex", again.Label("Content/AdministratorsItem(Clone)/lblName"));
+        again.Run("click Content/AdministratorsItem(Clone)/btnWorkState");
+        again.Run("click AdministratorsView/picMask");
+        again.Run("wait 10");
+        Assert.NotEqual("0", again.Label("MineItem1/GroupCumulativeMine/lblGoldValue"));
+    }
+
+    [Fact]
     public void ABoughtDiamondGiftPaysOnceADay()
     {
         var game = new GameSession();
