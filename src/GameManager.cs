@@ -220,7 +220,7 @@ public class GameManager
 		Singletons<Playerinfo>.Instance.Init();
 
 		// Time-unlocked miners that are still waiting have the current mine's offline time taken
-		// off at startup. UnLockTime can drop below zero.
+		// off at startup. UnLockTime stops at zero.
 		for (int i = 0; i < GameTools.GetNowActor<MiningArea>(ActorType.MiningArea).ListMiner.Count; i++)
 		{
 			Miner miner = GameTools.GetNowActor<MiningArea>(ActorType.MiningArea).ListMiner[i];
@@ -262,8 +262,7 @@ public class GameManager
 			// current mine and feeds admin skills and miner unlocks.
 			var time = GameTools.GetOffLineTime();
 			var levelTime = GameTools.GetOffLineTime(GameTools.GetNowMine.Data.ID, GameTools.GetNowMainland.Data.ID);
-            // Unlike the per-tick countdown, these subtractions do not stop at zero. Only the
-            // strengthen items below are clamped.
+            // These three stop at zero in their setters, like the strengthen items below.
             Singletons<Playerinfo>.Instance.DoubleIncomeTime -= time;
 
 			if (Singletons<Playerinfo>.Instance.NowExploreData != null)

@@ -20,7 +20,7 @@ public class MineWorkerDataItem : DataItemBase
     }
 
     /// <summary>
-    /// The skill multiplier applies whenever the admin uses a MOVE_SPEED skill, whether or not
+    /// The skill multiplier applies whenever the admin uses a MoveSpeed skill, whether or not
     /// IsWork is set. A null admin gets the base speed.
     /// </summary>
     public float GetMoveSpeed(Administrators admin)

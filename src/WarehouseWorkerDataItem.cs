@@ -21,7 +21,7 @@ public class WarehouseWorkerDataItem : DataItemBase
 
     /// <summary>
     /// The skill multiplier applies only while the admin is working, using its skill, and that
-    /// skill is MOVE_SPEED. A null admin gets the base speed.
+    /// skill is MoveSpeed. A null admin gets the base speed.
     /// </summary>
     public float GetMoveSpeed(Administrators admin)
     {
