@@ -14,7 +14,8 @@ namespace UnityEngine
     /// <summary>
     /// Loads assets by path under Engine.ResourcesDir. TextAsset: the real .json/.txt/.bytes file.
     /// GameObject or Component: a prefab, built from `path.json` (a prefab description) when it exists, else a
-    /// blank placeholder; a description's Transform entry sets the child's own transform (e.g. localPosition). Anything else (Sprite, AudioClip...): a blank placeholder named after the path.
+    /// blank placeholder; a description's Transform entry sets the child's own transform (e.g. localPosition).
+    /// Anything else (Sprite, AudioClip...): a blank placeholder named after the path.
     /// </summary>
     public static class Resources
     {
