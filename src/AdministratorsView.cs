@@ -318,15 +318,15 @@ public class AdministratorsView : ViewBase
             {
                 if (activeItem >= listItem.Count)
                 {
-                    // The index passed is the manager's position in the whole sorted listData, not
-                    // its row among the filtered ones.
-                    AdministratorsItem item = CreateItem(listData[i], i);
+                    // The index passed is the manager's row among the filtered ones, which
+                    // OnGoToCenter scrolls to.
+                    AdministratorsItem item = CreateItem(listData[i], activeItem);
                     listItem.Add(item);
                 }
                 else
                 {
                     listItem[activeItem].gameObject.SetActive(true);
-                    listItem[activeItem].RefreshItem(listData[i], i);
+                    listItem[activeItem].RefreshItem(listData[i], activeItem);
                 }
                 activeItem++;
             }

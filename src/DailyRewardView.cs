@@ -140,10 +140,6 @@ public class DailyRewardView : ViewBase
         // MainView must be open; the GetView result is used without a null check.
         Singletons<ViewManager>.Instance.GetView<MainView>().btnDailyReward.gameObject.SetActive(false);
 
-        // RefreshItem selects the row for the last entry of ListDailyRewardDay again, so the
-        // switch below reads that row's data. It must run after IsReward is set, so the rows show
-        // the claimed state.
-        RefreshItem();
         WindownBoxView.WindowInfo info = new WindownBoxView.WindowInfo();
         info.titleName = "Reward";
         // Set only for Gold and Diamond. The money animation then plays when the reward window
@@ -208,6 +204,10 @@ public class DailyRewardView : ViewBase
                 info.desInfo = strengthItem.Data.Name;
                 break;
         }
+        // Only after the switch has paid the selected row: RefreshItem selects the row for the last
+        // entry of ListDailyRewardDay again. It runs after IsReward is set, so the rows show the
+        // claimed state.
+        RefreshItem();
         WindownBoxView window = Singletons<ViewManager>.Instance.OpenView<WindownBoxView>(info);
         window.CloseCallBack = action;
         // Clearing the selection also disables Collect, so the same click cannot pay twice.

@@ -124,8 +124,9 @@ public class DoubleView : ViewBase {
 	}
 	void OnGameTimer(object value)
 	{
-		// RefreshTime already ran in OnOpen, so ticks only redraw while boost time remains.
-		if(Singletons<Playerinfo>.Instance.DoubleIncomeTime > 0)
+		// RefreshTime already ran in OnOpen, so ticks only redraw while boost time remains, and
+		// once more on the tick that reaches zero, while the time label still shows.
+		if(Singletons<Playerinfo>.Instance.DoubleIncomeTime > 0 || lblTime.gameObject.activeSelf)
 			RefreshTime();
 	}
 }

@@ -121,6 +121,7 @@ public class ExploreView : ViewBase {
 		btnPromptClose.onClick.RemoveAllListeners();
 		btnRoleClose.onClick.RemoveAllListeners();
 		btnListClose.onClick.RemoveAllListeners();
+		btnWindowClose.onClick.RemoveAllListeners();
 		btnUnlockSystem.onClick.RemoveAllListeners();
 	}
 	public override void OnOpen(params object[] value)
@@ -414,8 +415,9 @@ public class ExploreView : ViewBase {
 	IEnumerator YieldCloseWindow()
 	{
 		yield return new WaitForSeconds(2f);
-		ShowWindowBox(false);
+		// Cleared first: hiding may show the next reward, which starts a new timer to keep.
 		yieldCloseWindow = null;
+		ShowWindowBox(false);
 	}
 
 	public override void OnClose()

@@ -76,8 +76,12 @@ public class GameObjectPool<T> : MonoBehaviour where T : UnityEngine.Object
 		{
 			T preObj = null;
 			preObj = Resources.Load<T>(string.Format("{0}{1}", mPath, mName));
-			listPrefab.Add(preObj);
-			listPrefabName.Add(mName, preObj);
+			// A name that loads nothing is not cached, so the error below reports it.
+			if (preObj != null)
+			{
+				listPrefab.Add(preObj);
+				listPrefabName.Add(mName, preObj);
+			}
 		}
 		T obj = null;
 		if (listPrefabName.ContainsKey(mName))
@@ -286,14 +290,15 @@ public class GameObjectPool<T> : MonoBehaviour where T : UnityEngine.Object
 
 	protected void ClearDic(Dictionary<String, List<T>> mDic)
 	{
-		// Destroys every open and idle entry, then empties both maps.
+		// Destroys every open and idle entry (a component's whole GameObject), then empties both
+		// maps.
 		foreach (var item in mDic.Values)
 		{
 			for (int i = 0; i < item.Count; i++)
 			{
 				if (item[i] != null)
 				{
-					UnityEngine.GameObject.Destroy(item[i]);
+					UnityEngine.GameObject.Destroy(item[i] is UnityEngine.Component ? (item[i] as UnityEngine.Component).gameObject : item[i]);
 				}
 			}
 			item.Clear();

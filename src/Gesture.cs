@@ -130,9 +130,9 @@ public class Gesture : MonoBehaviour {
         if (scale.x >= minScale && scale.y >= minScale)
         {
             if (scale.x >= maxScale)
-                scale = new Vector2(maxScale, maxScale);
+                scale = new Vector3(maxScale, maxScale, maxScale);
             else if(scale.x < minScale){
-                scale = new Vector2(minScale, minScale);
+                scale = new Vector3(minScale, minScale, minScale);
             }
 
             transform.localScale = scale;

@@ -81,6 +81,7 @@ public class GroupObsItem : MonoBehaviour
         btnUnlock.onClick.RemoveAllListeners();
         btnVideo.onClick.RemoveAllListeners();
         btnDiamond.onClick.RemoveAllListeners();
+        btnRemoveObs.onClick.RemoveAllListeners();
         EventDispatcher.Instance.RemoveListenerTrigger("GameTimer", OnGameTimer);
         EventDispatcher.Instance.RemoveListenerTrigger("OnGoldChange", OnGoldChange);
     }

@@ -122,6 +122,7 @@ public abstract class GroupTopBase<T> : MonoBehaviour where T : Actor
         else if(str== GuideGameState.IsMinerLevelFive)
         {
             btnAdmin.gameObject.SetActive(true);
+            picAdminBg.gameObject.SetActive(true);
         }
     }
 

@@ -10,6 +10,7 @@ public class GroupWarehouse : GroupTopBase<WarehouseWorker>
     private Transform endPint;
     private Transform groupWarehouse;
     private List<WarehouseItem> listItem = new List<WarehouseItem>();
+    private int loadingCount;
     private Text lblAllMultiple;
     private RectTransform groupStrengthenItem;
     private Image[] picStrengthenItemArray = new Image[4];
@@ -124,11 +125,12 @@ public class GroupWarehouse : GroupTopBase<WarehouseWorker>
     //加载仓库工人
     IEnumerator LoadWarehouseItem(int count)
     {
-        // A zero or negative gap spawns nothing, but the visibility pass below still runs over all
-        // items.
-        int addCount = count - listItem.Count;
-        for (int i = 0; i < addCount; i++)
+        // Workers still being set up count as spawned, so a second call (a level-up while this one
+        // runs) adds only what is still missing. With no gap nothing spawns, but the visibility
+        // pass below still runs over all items.
+        while (listItem.Count + loadingCount < count)
         {
+            loadingCount++;
             WarehouseItem workItem = GameObject.Instantiate(ResourceManager.LoadItem<WarehouseItem>("WarehouseItem"));
             workItem.transform.SetParent(groupWarehouse);
             workItem.transform.localScale = Vector3.one;
@@ -145,6 +147,7 @@ public class GroupWarehouse : GroupTopBase<WarehouseWorker>
             workItem.SetData(Data, startPos, endPos);
 
             listItem.Add(workItem);
+            loadingCount--;
 
             // The auto flag is set 0.1s after SetData and uses the admin state at that moment.
             yield return new WaitForSeconds(0.1f);

@@ -70,8 +70,6 @@ public class GuideManager : MonoBehaviour
 
     private void CreateGuide(GuideItem item)
     {
-        GameObject guideCircle = Instantiate(ResourceManager.LoadItem<GameObject>("GuideFinger"));
-
         Transform target = Singletons<ViewManager>.Instance.UIRoot.Find(item.FingerPath);
 
         if (target == null)
@@ -79,6 +77,9 @@ public class GuideManager : MonoBehaviour
             Debug.LogError("target == null");
             return;
         }
+
+        // Made only once its target is found, so a missing target leaves no finger behind.
+        GameObject guideCircle = Instantiate(ResourceManager.LoadItem<GameObject>("GuideFinger"));
 
         guideCircle.transform.parent = target;
 

@@ -549,7 +549,7 @@ public class LevelUpView : ViewBase
                     Singletons<Playerinfo>.Instance.Diamond += diamond;
                     Singletons<ViewManager>.Instance.OpenView<MoneyAnimationView>(CurrencyType.Diamond);
                 }
-                actor.Level += selectLeveUp;
+                actor.Level = num;
                 PlaySoundManager.Instance.PlayAudio("ElevatorLevelUp", -1);
                 break;
             case ActorType.WarehouseWorker:
@@ -570,7 +570,7 @@ public class LevelUpView : ViewBase
                     Singletons<Playerinfo>.Instance.Diamond += diamond;
                     Singletons<ViewManager>.Instance.OpenView<MoneyAnimationView>(CurrencyType.Diamond);
                 }
-                warehouseWorker.Level += selectLeveUp;
+                warehouseWorker.Level = num;
                 PlaySoundManager.Instance.PlayAudio("WarehouseLevelUp", -1);
                 break;
             case ActorType.MiningArea:
@@ -591,7 +591,7 @@ public class LevelUpView : ViewBase
                     Singletons<Playerinfo>.Instance.Diamond += diamond;
                     Singletons<ViewManager>.Instance.OpenView<MoneyAnimationView>(CurrencyType.Diamond);
                 }
-                miningArea.GetMinerByLayer(layer).Level += selectLeveUp;
+                miningArea.GetMinerByLayer(layer).Level = num;
                 PlaySoundManager.Instance.PlayAudio("FarmerLevelUp", -1);
                 break;
         }

@@ -278,11 +278,10 @@ public class MineItem : ItemBase {
     }
     //延迟创建员工
     public IEnumerator AddWorker(int count) {
-        //计算需要补偿的数量
-        count = count - listWorker.Count;
-        // When the target count is at or below the current list size, count is zero or negative
-        // and nothing is added or removed.
-        for (int i = 0; i < count; i++) {
+        //补偿到目标数量
+        // The list is checked again before each worker, so a second call (a level-up while this one
+        // runs) adds only what is still missing. At or above the target nothing is added or removed.
+        while (listWorker.Count < count) {
 
             WorkerItem workItem = Instantiate(ResourceManager.LoadItem<WorkerItem>("WorkerItem"));
             workItem.transform.SetParent(GroupPoint);

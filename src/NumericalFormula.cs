@@ -268,9 +268,7 @@ public static class NumericalFormula
             {
                 tempValue = SetLevelUpSpendByLevel(i, actorType, layer);
             }
-            // The mainland factor is applied per level, on top of the pooled cost.
-            tempValue *= GameConfigs.DicMainlandUnlockSpend[GameTools.GetNowMainland.Data.ID];
-
+            // The pooled cost of a level already carries the mainland factor.
             result += tempValue;
         }
 
@@ -308,7 +306,8 @@ public static class NumericalFormula
             switch (actorType)
             {
                 case ActorType.ElevatorWorker:
-                    return GameTools.GetNowActor<ElevatorWorker>(ActorType.ElevatorWorker).DataTemp.GetDataByLevel(level).LevelUpSpend;
+                    return GameTools.GetNowActor<ElevatorWorker>(ActorType.ElevatorWorker).DataTemp.GetDataByLevel(level).LevelUpSpend
+                        * GameConfigs.DicMainlandUnlockSpend[GameTools.GetNowMainland.Data.ID];
                 case ActorType.MiningArea:
                     return Singletons<DataModuleManger>.Instance.GetDataModule<MineLayerInfoDataModule>().GetDataByLayer(layer).LevelUp
                         * GameTools.GetNowActor<MiningArea>(ActorType.MiningArea).GetMinerByLayer(layer).GetDataTempByLevel(level).LevelUpSpend

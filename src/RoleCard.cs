@@ -14,7 +14,8 @@ public class RoleCard  {
     public RoleCard(RoleCardDataItem temp)
     {
         dataTemp = temp;
-        level = 0;
+        // Through the setter, so MaxNum is the first level's count.
+        Level = 0;
         isUse = false;
     }
     public RoleCard(string saveStr)

@@ -92,12 +92,13 @@ public class ScienceCoinAttribute
         string[] array1 = str1.Split('|');
         for (int i = 0; i < array1.Length; i++)
         {
-            // Map sections hold "key,value|" pairs. The '|' after the last pair leaves an empty
-            // piece, which is skipped.
+            // Map sections hold "key,value|" pairs, values in the invariant culture, since ','
+            // separates them from their keys. The '|' after the last pair leaves an empty piece,
+            // which is skipped.
             if (!string.IsNullOrEmpty(array1[i]))
             {
                 string[] array2 = array1[i].Split(',');
-                DicMineIncome[int.Parse(array2[0])] = float.Parse(array2[1]);
+                DicMineIncome[int.Parse(array2[0])] = float.Parse(array2[1], System.Globalization.CultureInfo.InvariantCulture);
             }
         }
         string str2 = strArray[1];
@@ -114,7 +115,7 @@ public class ScienceCoinAttribute
             if (!string.IsNullOrEmpty(array1[i]))
             {
                 string[] array2 = array1[i].Split(',');
-                DicAdmiMoveSpeed[(ActorType)int.Parse(array2[0])] = float.Parse(array2[1]);
+                DicAdmiMoveSpeed[(ActorType)int.Parse(array2[0])] = float.Parse(array2[1], System.Globalization.CultureInfo.InvariantCulture);
             }
         }
         string str10 = strArray[9];
@@ -124,7 +125,7 @@ public class ScienceCoinAttribute
             if (!string.IsNullOrEmpty(array1[i]))
             {
                 string[] array2 = array1[i].Split(',');
-                DicAdmiWorkSpeed[(ActorType)int.Parse(array2[0])] = float.Parse(array2[1]);
+                DicAdmiWorkSpeed[(ActorType)int.Parse(array2[0])] = float.Parse(array2[1], System.Globalization.CultureInfo.InvariantCulture);
             }
         }
         string str11 = strArray[10];
@@ -134,7 +135,7 @@ public class ScienceCoinAttribute
             if (!string.IsNullOrEmpty(array1[i]))
             {
                 string[] array2 = array1[i].Split(',');
-                DicAdmiWorkAbility[(ActorType)int.Parse(array2[0])] = float.Parse(array2[1]);
+                DicAdmiWorkAbility[(ActorType)int.Parse(array2[0])] = float.Parse(array2[1], System.Globalization.CultureInfo.InvariantCulture);
             }
         }
         string str12 = strArray[11];
@@ -144,7 +145,7 @@ public class ScienceCoinAttribute
             if (!string.IsNullOrEmpty(array1[i]))
             {
                 string[] array2 = array1[i].Split(',');
-                DicAdmiSkillTime[(ActorType)int.Parse(array2[0])] = float.Parse(array2[1]);
+                DicAdmiSkillTime[(ActorType)int.Parse(array2[0])] = float.Parse(array2[1], System.Globalization.CultureInfo.InvariantCulture);
             }
         }
         string str13 = strArray[12];
@@ -154,7 +155,7 @@ public class ScienceCoinAttribute
             if (!string.IsNullOrEmpty(array1[i]))
             {
                 string[] array2 = array1[i].Split(',');
-                DicAdmiCDTime[(ActorType)int.Parse(array2[0])] = float.Parse(array2[1]);
+                DicAdmiCDTime[(ActorType)int.Parse(array2[0])] = float.Parse(array2[1], System.Globalization.CultureInfo.InvariantCulture);
             }
         }
         string str14 = strArray[13];
@@ -165,12 +166,12 @@ public class ScienceCoinAttribute
             if (!string.IsNullOrEmpty(array1[i]))
             {
                 string[] array2 = array1[i].Split(',');
-                DicAdmiLevelUpSpend[(ActorType)int.Parse(array2[0])] = float.Parse(array2[1]);
+                DicAdmiLevelUpSpend[(ActorType)int.Parse(array2[0])] = float.Parse(array2[1], System.Globalization.CultureInfo.InvariantCulture);
             }
         }
         
-        // float.Parse here and the float-to-string in SaveData both follow the current culture.
-        // The text must be read under the culture it was written in.
+        // For these single values float.Parse here and the float-to-string in SaveData both
+        // follow the current culture. The text must be read under the culture it was written in.
         RemoveObsTime = float.Parse(str2);
         RemoveObsSpend = float.Parse(str3);
         DoubleVideoTime = float.Parse(str4);
@@ -191,7 +192,7 @@ public class ScienceCoinAttribute
         string strDicMineIncome = string.Empty;
         foreach (var item in DicMineIncome)
         {
-            strDicMineIncome += item.Key + "," + item.Value + "|";
+            strDicMineIncome += item.Key + "," + item.Value.ToString(System.Globalization.CultureInfo.InvariantCulture) + "|";
             // t counts entries so that the ';' closes the section right after the final pair.
             if (t == DicMineIncome.Count - 1)
             {
@@ -210,7 +211,7 @@ public class ScienceCoinAttribute
         t = 0;
         foreach (var item in DicAdmiMoveSpeed)
         {
-            strDicAdmiMoveSpeed += (int)item.Key + "," + item.Value + "|";
+            strDicAdmiMoveSpeed += (int)item.Key + "," + item.Value.ToString(System.Globalization.CultureInfo.InvariantCulture) + "|";
             if (t == DicAdmiMoveSpeed.Count - 1)
             {
                 strDicAdmiMoveSpeed += ";";
@@ -221,7 +222,7 @@ public class ScienceCoinAttribute
         t = 0;
         foreach (var item in DicAdmiWorkSpeed)
         {
-            strDicAdmiWorkSpeed += (int)item.Key + "," + item.Value + "|";
+            strDicAdmiWorkSpeed += (int)item.Key + "," + item.Value.ToString(System.Globalization.CultureInfo.InvariantCulture) + "|";
             if (t == DicAdmiWorkSpeed.Count - 1)
             {
                 strDicAdmiWorkSpeed += ";";
@@ -232,7 +233,7 @@ public class ScienceCoinAttribute
         t = 0;
         foreach (var item in DicAdmiWorkAbility)
         {
-            strDicAdmiWorkAbility += (int)item.Key + "," + item.Value + "|";
+            strDicAdmiWorkAbility += (int)item.Key + "," + item.Value.ToString(System.Globalization.CultureInfo.InvariantCulture) + "|";
             if (t == DicAdmiWorkAbility.Count - 1)
             {
                 strDicAdmiWorkAbility += ";";
@@ -244,7 +245,7 @@ public class ScienceCoinAttribute
         t = 0;
         foreach (var item in DicAdmiSkillTime)
         {
-            strDicAdmiSkillTime += (int)item.Key + "," + item.Value + "|";
+            strDicAdmiSkillTime += (int)item.Key + "," + item.Value.ToString(System.Globalization.CultureInfo.InvariantCulture) + "|";
             if (t == DicAdmiSkillTime.Count - 1)
             {
                 strDicAdmiSkillTime += ";";
@@ -255,7 +256,7 @@ public class ScienceCoinAttribute
         t = 0;
         foreach (var item in DicAdmiCDTime)
         {
-            strDicAdmiCDTime += (int)item.Key + "," + item.Value + "|";
+            strDicAdmiCDTime += (int)item.Key + "," + item.Value.ToString(System.Globalization.CultureInfo.InvariantCulture) + "|";
             if (t == DicAdmiCDTime.Count - 1)
             {
                 strDicAdmiCDTime += ";";
@@ -267,7 +268,7 @@ public class ScienceCoinAttribute
         t = 0;
         foreach (var item in DicAdmiLevelUpSpend)
         {
-            strDicAdmiLevelUpSpend+=(int)item.Key + "," + item.Value + "|";
+            strDicAdmiLevelUpSpend+=(int)item.Key + "," + item.Value.ToString(System.Globalization.CultureInfo.InvariantCulture) + "|";
             if (t == DicAdmiLevelUpSpend.Count - 1)
             {
                 strDicAdmiLevelUpSpend += ";";

@@ -132,16 +132,16 @@ public class ScienceCoinData
                     break;
                 case ScienceCoinActionType.DoubleVideoMaxTime:
                     Singletons<Playerinfo>.Instance.ScienceCoinAttribute.DoubleVideoMaxTime += temp.Data.ActionValue;
-                    // The whole running multiplier is scaled, not just this step. At 1.1 this adds
+                    // The base scaled by the running multiplier: at 1.1 the max time becomes
                     // 72000 × 1.1 = 79200.
                     float doubleVideoMaxTime = 72000f * Singletons<Playerinfo>.Instance.ScienceCoinAttribute.DoubleVideoMaxTime;
-                    Singletons<Playerinfo>.Instance.MaxDoubleIncomeTime +=Mathf.FloorToInt(doubleVideoMaxTime);
+                    Singletons<Playerinfo>.Instance.MaxDoubleIncomeTime =Mathf.FloorToInt(doubleVideoMaxTime);
                     break;
                 case ScienceCoinActionType.DoubleVideoTime:
                     Singletons<Playerinfo>.Instance.ScienceCoinAttribute.DoubleVideoTime += temp.Data.ActionValue;
-                    // Same scaling as above: at 1.1 this adds 14400 × 1.1 = 15840.
+                    // Same scaling as above: at 1.1 a video adds 14400 × 1.1 = 15840.
                     float doubleVideoTime = 14400f * Singletons<Playerinfo>.Instance.ScienceCoinAttribute.DoubleVideoTime;
-                    Singletons<Playerinfo>.Instance.AddDoubleIncomeTimeValue +=Mathf.FloorToInt(doubleVideoTime);
+                    Singletons<Playerinfo>.Instance.AddDoubleIncomeTimeValue =Mathf.FloorToInt(doubleVideoTime);
                     break;
                 case ScienceCoinActionType.HireAdminSpend:
                     Singletons<Playerinfo>.Instance.ScienceCoinAttribute.HireAdminSpend -= temp.Data.ActionValue;

@@ -398,8 +398,9 @@ public class ScienceCoinView : ViewBase
             Singletons<Playerinfo>.Instance.ResetScienceCoin();
             RefreshItem();
             // Clearing the selection hides the detail panel, since the selected item's level has
-            // just been reset.
+            // just been reset. The paid dialog closes too.
             SelectItem = null;
+            groupReset.SetActive(false);
         }
         else
         {
@@ -499,13 +500,13 @@ public class ScienceCoinView : ViewBase
     }
 
     /// <summary>
-    /// Keeps the system-unlock button and cost colour in step with gold while the lock panel is
-    /// showing.
+    /// Keeps the cost colour in step with gold while the lock panel is showing; the button keeps
+    /// following the OpenFiveMiner guide flag, as OnOpen leaves it.
     /// </summary>
     private void OnGoldChange(object value)
     {
         bool enoughGold = Singletons<Playerinfo>.Instance.Gold >= 5.3e18;
-        btnUnlockSystem.interactable = enoughGold;
+        btnUnlockSystem.interactable = PlayerPrefsTools.GetBool(GuideGameState.OpenFiveMiner, false);
         lblUnlockSystemGoldSpend.color = enoughGold ? Color.white : Color.red;
     }
 

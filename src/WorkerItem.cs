@@ -191,10 +191,10 @@ public class WorkerItem : MonoBehaviour
 
                     
 
-                    // The skill scale and per-frame step are fixed once per trip, using that first
-                    // frame's deltaTime. For example, a quotient of 2 and a 0.02 s frame give
-                    // moveDistance × 0.04 per frame, so each leg takes 25 frames at any frame
-                    // rate. The return leg uses the same step.
+                    // The skill scale and speed are fixed once per trip; each frame steps speed ×
+                    // its own deltaTime. For example, a quotient of 2 gives moveDistance × 2 per
+                    // second, so each leg takes 0.5 s at any frame rate. The return leg uses the
+                    // same speed.
                     if (!isForwardGetData)
                     {
                         if (miner.NowWorkAdmin != null
@@ -210,11 +210,11 @@ public class WorkerItem : MonoBehaviour
                         }
                         isForwardGetData = true;
                         speedValue = miner.GetNowLevelDataTemp.GetMoveSpeed(miner.NowWorkAdmin) / 2;
-                        speed = moveDistance * Time.deltaTime;
-                        speed *= speedValue;
-                        Debug.Log(speed);
+                        Debug.Log(speedValue);
 
                     }
+                    speed = moveDistance * Time.deltaTime;
+                    speed *= speedValue;
                     sldValue.gameObject.SetActive(false);
                     transform.localPosition = Vector2.MoveTowards(transform.localPosition, 
                         minePoint, speed);
@@ -287,6 +287,7 @@ public class WorkerItem : MonoBehaviour
                 //向后退
                 case WorkerState.Reverse:
                     sldValue.gameObject.SetActive(false);
+                    speed = moveDistance * Time.deltaTime * speedValue;
                     transform.localPosition = Vector2.MoveTowards(transform.localPosition, startPoint, speed);
                     if (Vector3.Distance(transform.localPosition, startPoint) <= 0f)
                     {

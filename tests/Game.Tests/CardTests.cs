@@ -80,9 +80,9 @@ public class CardTests
         dynamic player = game.Singleton("Playerinfo");
         dynamic card = player.GetRoleCard(1002);
         player.AddRoleCard(1002, 1);
-        Assert.Equal("1 1/2", card.Level + " " + card.NowNum + "/" + card.MaxNum);
+        Assert.Equal("1 0/2", card.Level + " " + card.NowNum + "/" + card.MaxNum);
         player.AddRoleCard(1002, 5);
-        Assert.Equal("3 0/6", card.Level + " " + card.NowNum + "/" + card.MaxNum);
+        Assert.Equal("2 3/4", card.Level + " " + card.NowNum + "/" + card.MaxNum);
         player.AddRoleCard(1002, 1000);
         Assert.Equal("10 20/20", card.Level + " " + card.NowNum + "/" + card.MaxNum);
         game.Quit();
@@ -124,7 +124,7 @@ public class CardTests
         return sum;
     }
 
-    /// <summary>Copies the cards hold: the first makes level 1, each level up spends its level's count.</summary>
+    /// <summary>Copies the cards hold: each level up spends its level's count (level 0's is the first copy).</summary>
     private static int Owned(dynamic player, params int[] ids)
     {
         int sum = 0;
@@ -132,7 +132,7 @@ public class CardTests
         {
             dynamic card = player.GetRoleCard(id);
             sum += (int)card.NowNum;
-            for (int l = 1; l < (int)card.Level; l++)
+            for (int l = 0; l < (int)card.Level; l++)
             {
                 sum += (int)card.GetLevelDataTemp(l).Data.Count;
             }

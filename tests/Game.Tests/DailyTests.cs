@@ -50,6 +50,22 @@ public class DailyTests
     }
 
     [Fact]
+    public void AnEarlierUnclaimedDayPaysItsOwnReward()
+    {
+        var game = new GameSession();
+        game.Run("click btnGoldUnlock");
+        var next = NextDay(game);
+        next.Run("click btnDailyReward");
+        // Days 1 and 2 can both be claimed; the player picks day 1's row (the view picks the last).
+        dynamic rows = next.Static("UnityEngine", "UnityEngine.Engine", "FindByPath", "DailyRewardView/GroupBackGround/GroupList/Scroll View/Viewport/Content");
+        System.Type button = ((object)rows).GetType().Assembly.GetType("UnityEngine.UI.Button");
+        ((dynamic)rows.transform.GetChild(0).Find("picBg").gameObject.GetComponent(button)).onClick.Invoke();
+        next.Run("click DailyRewardView/GroupBackGround/GroupList/btnCollect");
+        Assert.Equal("Cash x3.6K", next.Label("WindownBoxView/GroupInfo/picDes/lblDes"));
+        Assert.Equal(0, (int)next.Singleton("Playerinfo").Diamond);
+    }
+
+    [Fact]
     public void ScienceCoinsGoToTheShownStoreAndTheWeekStartsAgainAfterItsLastDay()
     {
         var game = new GameSession();

@@ -36,6 +36,16 @@ public class IdleTests
         Assert.Equal("0", game.Label(Gold));
         game.Run("wait 20");
         Assert.Equal("10", game.Label(Gold));
+
+        // A long first walking frame (0.5 s, after the tap's 0.1 s) takes only its own share of
+        // the walk: the trip still takes 4 s.
+        game.Run("click MineItem1/GroupPoint/btnWork");
+        game.Run("frames 2");
+        game.Static("UnityEngine", "UnityEngine.Engine", "Step", 0.5f);
+        game.Run("wait 3.3");
+        Assert.Equal("0", game.Label(Box));
+        game.Run("wait 0.5");
+        Assert.Equal("10", game.Label(Box));
     }
 
     [Fact]

@@ -56,7 +56,9 @@ public class MapTests
         game.Run("touch Began 100 100 200 200");
         game.Run("touch Moved 0 0 1000 1000");
         game.Run("touch Ended 0 0 1000 1000");
-        Assert.Equal(2f, (float)game.Static("UnityEngine", "UnityEngine.Engine", "FindByPath", Map.TrimEnd('/')).transform.localScale.x);
+        dynamic scale = game.Static("UnityEngine", "UnityEngine.Engine", "FindByPath", Map.TrimEnd('/')).transform.localScale;
+        Assert.Equal(2f, (float)scale.x);
+        Assert.Equal(2f, (float)scale.z);
         Assert.Equal("3.6K", game.Label(Map + "Mine1/CollectItem/lblGoldValue"));
         game.Run("click GroupBottom/btnCollect");
         Assert.Equal("3.61K", game.Label("UIRoot/MainView/GroupTop/lblGold"));

@@ -92,6 +92,45 @@ public class MineTests
     }
 
     [Fact]
+    public void TwoLevelUpsInOneFrameAddOnlyTheWorkersTheLevelGives()
+    {
+        var game = StartWithShaft(1e30);
+        LevelShaftToEleven(game);
+        game.Run("wait 1");
+        // Shaft 11 -> 61 -> 111 (2 -> 4 -> 5 miners), warehouse 1 -> 51 -> 101 (1 -> 2 -> 3).
+        foreach (string button in new[] { "MineItem1/btnLevelUp", "GroupWarehouse/btnLevelUp" })
+        {
+            game.Run("click " + button);
+            game.Run("click lblLevel_50");
+            game.Run("click btnLevel");
+            game.Run("click btnLevel");
+            game.Run("click LevelUpView/picMask");
+        }
+        game.Run("wait 2");
+        Assert.Equal(5, game.Tree("MineItem1/GroupPoint").Split("WorkerItem(Clone)").Length - 1);
+        dynamic warehouse = game.Static("UnityEngine", "UnityEngine.Engine", "FindByPath", "GroupMine/GroupWarehouseItem");
+        Assert.Equal(2 + 3, (int)warehouse.transform.childCount);
+    }
+
+    [Fact]
+    public void OnTheSecondMainlandTheMaxStepIsAffordableAndCostsTheMainlandFactorOnce()
+    {
+        var game = StartWithShaft(1e30);
+        game.Run("click btnMap");
+        game.Run("click Mine6/btnMine");
+        game.Run("click Mine6/btnMine");
+        game.Run("wait 3");
+        dynamic player = game.Singleton("Playerinfo");
+        player.Gold = 1e6;
+        game.Run("click btnGoldUnlock");
+        player.Gold = 1000.0;
+        game.Run("click MineItem1/btnLevelUp");
+        Assert.Equal("7.5", game.Label("GroupLevelUp/LevelGold/lblGoldValue"));
+        game.Run("click lblLevel_Max");
+        Assert.DoesNotContain("button(off)", game.Tree("LevelUpView/GroupBackGround/GroupBottom/GroupLevelUp/btnLevel"));
+    }
+
+    [Fact]
     public void NewShaftsOpenForGoldOrDiamondsAndAnObstacleClearsAfterAVideo()
     {
         var game = StartWithShaft(0);
@@ -191,6 +230,12 @@ public class MineTests
         game.Run("click GroupElevator/btnUseSkill");
         Assert.True((bool)admin.IsUseSkill);
         Assert.DoesNotContain("btnUseSkill", game.Tree("GroupMine/GroupElevator"));
+        // The manager's row shows the skill's own time bar, not the cooldown's.
+        game.Run("click GroupElevator/btnAdmin");
+        string bars = game.Tree("GroupWork/AdministratorsItem/GroupInfo");
+        Assert.Contains("SliderTime", bars);
+        Assert.DoesNotContain("SliderCd", bars);
+        game.Run("click AdministratorsView/picMask");
         game.Run("wait " + (skillTime + 1));
         Assert.True((bool)admin.IsCD);
         Assert.False((bool)admin.OnUseSkill());

@@ -1,3 +1,4 @@
+using System.Globalization;
 using Xunit;
 
 /// <summary>Job 15: research (ScienceCoinView).</summary>
@@ -40,21 +41,43 @@ public class ResearchTests
     }
 
     [Fact]
+    public void ResearchBonusesSurviveARestartOnADeviceWithADecimalComma()
+    {
+        var culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        try
+        {
+            var game = OpenResearch();
+            game.Singleton("Playerinfo").AddScienceCoin(1, 3);
+            Raise(game, 101);
+            game.Quit();
+            var again = new GameSession(game.DataDir);
+            Assert.Equal(0.08f, (float)again.Singleton("Playerinfo").ScienceCoinAttribute.DicMineIncome[1], 3);
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = culture;
+        }
+    }
+
+    [Fact]
     public void PrerequisitesShortCoinsAndResetUndoEveryEffect()
     {
         var game = OpenResearch();
         dynamic player = game.Singleton("Playerinfo");
         player.Diamond = 1000;
-        player.AddScienceCoin(2, 5);
+        player.AddScienceCoin(2, 9);
 
         // 204 needs 201 first.
         game.Run("click ScienceCoinView/GroupScienceCoin/ScienceCoin/ScienceCoinItem204/btnSelect");
         Assert.DoesNotContain("btnUnlock", game.Tree(View + "GroupBottom"));
         Raise(game, 201);
         Raise(game, 204);
+        game.Run("click GroupBottom/btnUnlock");
         Raise(game, 205);
         Assert.Equal(2.08f, (float)player.IncomeMultiple, 3);
-        Assert.Equal(14400 + 15552, (int)player.AddDoubleIncomeTimeValue);
+        // Two levels of 204 make a video add 14400 × 1.16, not the sum of both levels' times.
+        Assert.Equal(16704, (int)player.AddDoubleIncomeTimeValue);
 
         // Too few coins: the buy panel offers the shortfall for 200 diamonds each.
         Raise(game, 101);
@@ -65,8 +88,9 @@ public class ResearchTests
 
         game.Run("click GroupTop/btnReset");
         game.Run("click GroupReset/GroupInfo/btnYes");
+        Assert.DoesNotContain("GroupReset", game.Tree(View.TrimEnd('/')));
         Assert.Equal("1", game.Label(View + "GroupTop/GroupScienceCoin1/picBg/lblValue"));
-        Assert.Equal("5", game.Label(View + "GroupTop/GroupScienceCoin2/picBg/lblValue"));
+        Assert.Equal("9", game.Label(View + "GroupTop/GroupScienceCoin2/picBg/lblValue"));
         Assert.False((bool)player.GetScienceCoinDataByID(205).IsUnlock);
         Assert.Equal(2f, (float)player.IncomeMultiple);
         Assert.Equal(14400, (int)player.AddDoubleIncomeTimeValue);
