@@ -213,8 +213,7 @@ public class WorkerItem : MonoBehaviour
                         Debug.Log(speedValue);
 
                     }
-                    speed = moveDistance * Time.deltaTime;
-                    speed *= speedValue;
+                    speed = moveDistance * Time.deltaTime * speedValue;
                     sldValue.gameObject.SetActive(false);
                     transform.localPosition = Vector2.MoveTowards(transform.localPosition, 
                         minePoint, speed);

@@ -109,6 +109,7 @@ public class MineTests
         game.Run("wait 2");
         Assert.Equal(5, game.Tree("MineItem1/GroupPoint").Split("WorkerItem(Clone)").Length - 1);
         dynamic warehouse = game.Static("UnityEngine", "UnityEngine.Engine", "FindByPath", "GroupMine/GroupWarehouseItem");
+        // Its start and end points, then the workers.
         Assert.Equal(2 + 3, (int)warehouse.transform.childCount);
     }
 
