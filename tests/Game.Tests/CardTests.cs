@@ -1,7 +1,7 @@
 using System.Text.RegularExpressions;
 using Xunit;
 
-/// <summary>Job 12: boxes and role cards.</summary>
+/// <summary>Boxes and role cards.</summary>
 public class CardTests
 {
     private const string View = "UIRoot/RoleCardView";

@@ -2,7 +2,7 @@ using System;
 using System.Reflection;
 using Xunit;
 
-/// <summary>Job 9: daily reward; job 10: daily diamond gift; job 18: settings.</summary>
+/// <summary>Daily reward; daily diamond gift; settings.</summary>
 public class DailyTests
 {
     private static string Today => DateTime.Now.ToString("yyyyMMdd");

@@ -1,7 +1,7 @@
 using System;
 using Xunit;
 
-/// <summary>Job 20: the object pool; job 21: camera anchor, effect close and camera shake.</summary>
+/// <summary>The object pool; camera anchor, effect close and camera shake.</summary>
 public class EffectTests
 {
     [Fact]

@@ -1,6 +1,6 @@
 using Xunit;
 
-/// <summary>Job 14: expeditions (ExploreView).</summary>
+/// <summary>Expeditions (ExploreView).</summary>
 public class ExploreTests
 {
     private const string View = "UIRoot/ExploreView/GroupView/";

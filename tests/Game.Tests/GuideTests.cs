@@ -1,7 +1,7 @@
 using System.Text.RegularExpressions;
 using Xunit;
 
-/// <summary>Job 19: the tutorial guides (GuideManager with Config/Guide).</summary>
+/// <summary>The tutorial guides (GuideManager with Config/Guide).</summary>
 public class GuideTests
 {
     private const string Work = "MineItem1/GroupPoint/btnWork";

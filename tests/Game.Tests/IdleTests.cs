@@ -1,6 +1,6 @@
 using Xunit;
 
-/// <summary>Job 2: idle production, shaft to elevator to warehouse to gold.</summary>
+/// <summary>Idle production, shaft to elevator to warehouse to gold.</summary>
 public class IdleTests
 {
     private const string Box = "UIRoot/MainView/GroupMine/MineItem1/GroupCumulativeMine/lblGoldValue";

@@ -1,6 +1,6 @@
 using Xunit;
 
-/// <summary>Job 1: launch and consent; job 2: idle production.</summary>
+/// <summary>Launch and consent; idle production.</summary>
 public class LaunchTests
 {
     [Fact]

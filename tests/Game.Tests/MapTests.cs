@@ -1,6 +1,6 @@
 using Xunit;
 
-/// <summary>Job 16: map and mines (MapView); job 17: prestige reset (GameManager.ResetGame).</summary>
+/// <summary>Map and mines (MapView); prestige reset (GameManager.ResetGame).</summary>
 public class MapTests
 {
     private const string Map = "UIRoot/MapView/Map/";

@@ -1,6 +1,6 @@
 using Xunit;
 
-/// <summary>Job 3: level up; job 4: new shaft and obstacles; job 5: managers; job 6: mine overview.</summary>
+/// <summary>Level up; new shaft and obstacles; managers; mine overview.</summary>
 public class MineTests
 {
     private const string IdleRow = "UIRoot/AdministratorsView/GroupBackGround/GroupIdle/GroupList/Scroll View/Viewport/Content/AdministratorsItem(Clone)";

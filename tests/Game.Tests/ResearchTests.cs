@@ -1,7 +1,7 @@
 using System.Globalization;
 using Xunit;
 
-/// <summary>Job 15: research (ScienceCoinView).</summary>
+/// <summary>Research (ScienceCoinView).</summary>
 public class ResearchTests
 {
     private const string View = "UIRoot/ScienceCoinView/";

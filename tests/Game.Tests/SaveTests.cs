@@ -2,7 +2,7 @@ using System.IO;
 using System.Text.Json.Nodes;
 using Xunit;
 
-/// <summary>Job 7: save, resume, offline gold; job 8: income boost by video.</summary>
+/// <summary>Save, resume, offline gold; income boost by video.</summary>
 public class SaveTests
 {
     /// <summary>Moves the quit and mine-left stamps back, in the running game or (dir) in the saved file.</summary>

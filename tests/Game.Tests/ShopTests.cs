@@ -2,7 +2,7 @@ using System;
 using System.Reflection;
 using Xunit;
 
-/// <summary>Job 11: the shop; job 13: boost items.</summary>
+/// <summary>The shop; boost items.</summary>
 public class ShopTests
 {
     private const string Shop = "UIRoot/ShopView";
