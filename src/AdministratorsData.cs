@@ -148,16 +148,16 @@ public class AdministratorsDataItem : DataItemBase
         float value = data.SkillValue;
         switch (skillType)
         {
-            case global::SkillType.LevelUpCost:
+            case SkillType.LevelUpCost:
                 value *= Singletons<Playerinfo>.Instance.ScienceCoinAttribute.DicAdmiLevelUpSpend[actorType];
                 break;
-            case global::SkillType.MoveSpeed:
+            case SkillType.MoveSpeed:
                 value *= Singletons<Playerinfo>.Instance.ScienceCoinAttribute.DicAdmiMoveSpeed[actorType];
                 break;
-            case global::SkillType.WorkerAbility:
+            case SkillType.WorkerAbility:
                 value *= Singletons<Playerinfo>.Instance.ScienceCoinAttribute.DicAdmiWorkAbility[actorType];
                 break;
-            case global::SkillType.WorkSpeed:
+            case SkillType.WorkSpeed:
                 value *= Singletons<Playerinfo>.Instance.ScienceCoinAttribute.DicAdmiWorkSpeed[actorType];
                 break;
             default:

@@ -131,7 +131,7 @@ public class AdministratorsItem : ItemBase
     {
         sldCD.gameObject.SetActive(data.IsCD);
         sldTime.gameObject.SetActive(data.IsUseSkill);
-        string days, hours, mins;
+        string hours, minutes, seconds;
         // && binds before ||, so this branch covers an active skill, or a ready skill with both
         // timers at 0.
         if (data.SkillTime == 0 && data.SkillCD == 0 || data.IsUseSkill)
@@ -139,25 +139,25 @@ public class AdministratorsItem : ItemBase
             if (data.IsUseSkill)
             {
                 // The slider shows remaining effect time, e.g. 30 of 120 gives 0.25.
-                sldTime.value = (float)data.SkillTime / (float)data.AdministratorsTemp.SkillTime;
-                lblSkillTime.text = "Effect：" + GameTools.TimeToString(out days, out hours, out mins, data.SkillTime);
+                sldTime.value = (float)data.SkillTime / data.AdministratorsTemp.SkillTime;
+                lblSkillTime.text = "Effect：" + GameTools.TimeToString(out hours, out minutes, out seconds, data.SkillTime);
             }
             else
             {
                 // Ready: shows the full duration the effect will run.
-                lblSkillTime.text = "Effect：" + GameTools.TimeToString(out days, out hours, out mins, data.AdministratorsTemp.SkillTime);
+                lblSkillTime.text = "Effect：" + GameTools.TimeToString(out hours, out minutes, out seconds, data.AdministratorsTemp.SkillTime);
             }
         }
         else if (data.IsCD)
         {
             // The slider shows remaining cooldown over the full cooldown.
-            sldCD.value = (float)data.SkillCD / (float)data.AdministratorsTemp.SkillCD;
-            lblSkillTime.text = "Ready in：" + GameTools.TimeToString(out days, out hours, out mins, data.SkillCD);
+            sldCD.value = (float)data.SkillCD / data.AdministratorsTemp.SkillCD;
+            lblSkillTime.text = "Ready in：" + GameTools.TimeToString(out hours, out minutes, out seconds, data.SkillCD);
         }
         else
         {
             // Neither running nor cooling, with a nonzero timer: shows the full cooldown.
-            lblSkillTime.text = "Ready in：" + GameTools.TimeToString(out days, out hours, out mins, data.AdministratorsTemp.SkillCD);
+            lblSkillTime.text = "Ready in：" + GameTools.TimeToString(out hours, out minutes, out seconds, data.AdministratorsTemp.SkillCD);
         }
         btnUseSkill.interactable = data.IsCanUseSkill;
     }
@@ -202,19 +202,19 @@ public class AdministratorsItem : ItemBase
             case ActorType.MiningArea:
                 // Mining managers go to the layer stored on the open AdministratorsView, so that
                 // layer must be set before this click.
-                int temp = Singletons<ViewManager>.Instance.GetView<AdministratorsView>().layer;
+                int layer = Singletons<ViewManager>.Instance.GetView<AdministratorsView>().layer;
                 if (data.IsWork)
                 {
-                    tempAdmin = GameTools.GetNowActor<MiningArea>(data.AdministratorsTemp.ActorType).GetMinerByLayer(temp).NowWorkAdmin;
+                    tempAdmin = GameTools.GetNowActor<MiningArea>(data.AdministratorsTemp.ActorType).GetMinerByLayer(layer).NowWorkAdmin;
                     if (tempAdmin != null)
                     {
                         tempAdmin.IsWork = false;
                     }
-                    GameTools.GetNowActor<MiningArea>(data.AdministratorsTemp.ActorType).GetMinerByLayer(temp).NowWorkAdmin = data;
+                    GameTools.GetNowActor<MiningArea>(data.AdministratorsTemp.ActorType).GetMinerByLayer(layer).NowWorkAdmin = data;
                 }
                 else
                 {
-                    GameTools.GetNowActor<MiningArea>(data.AdministratorsTemp.ActorType).GetMinerByLayer(temp).NowWorkAdmin = null;
+                    GameTools.GetNowActor<MiningArea>(data.AdministratorsTemp.ActorType).GetMinerByLayer(layer).NowWorkAdmin = null;
                 }
                 break;
             case ActorType.WarehouseWorker:

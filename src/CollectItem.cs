@@ -79,7 +79,7 @@ public class CollectItem : ItemBase
         // A time of zero or below counts as not boosted.
         if (time> 0)
         {
-            lblUp.text ="Boost："+ GameTools.TimeToString(out string t1, out string t2, out string t3, time);
+            lblUp.text ="Boost："+ GameTools.TimeToString(out _, out _, out _, time);
         }
         else
         {

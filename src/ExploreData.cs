@@ -100,7 +100,7 @@ public class ExploreData
                 }
                 else  //不确定的随机添加
                 {
-                    List<ExploreDataItem.RoundItem> list = dataTemp.GetRewardWeightByItemType(i);
+                    List<ExploreDataItem.RoundItem> list = dataTemp.GetRewardWeightByIndex(i);
                     // A random ID keeps a fixed amount unless [2] is also -1. In that case the
                     // amount is rolled from the chosen item's MinNum/MaxNum.
                     if (itemIDList[1] == -1) //两个都随机,类型都是确定的

@@ -115,10 +115,10 @@ public class ExploreDataItem : DataItemBase
         get { return gradeType; }
     }
     /// <summary>
-    /// Finds a group by its position in RewardWeight, not by item type. Returns null past the end,
+    /// Finds a group by its position in RewardWeight. Returns null past the end,
     /// and the index must not be negative.
     /// </summary>
-    public List<RoundItem> GetRewardWeightByItemType(int index)
+    public List<RoundItem> GetRewardWeightByIndex(int index)
     {
         if (index < ListRewardWeight.Count)
         {

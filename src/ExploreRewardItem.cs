@@ -94,14 +94,14 @@ public class ExploreRewardItem : ItemBase
                         objTop1.SetActive(true);
                         // For gold, num is passed to TimeToString and shown as a time, not an
                         // amount.
-                        lblTop1Time.text = GameTools.TimeToString(out string _, out string _2, out string _3, data.num);
+                        lblTop1Time.text = GameTools.TimeToString(out _, out _, out _, data.num);
                         picIcon.sprite = ResourceManager.LoadTextureByMainland("UI_Icon_Cu02");
                         break;
                     case RewardType.StrengthenItem:
                         objTop1.SetActive(true);
                         StrengthenItemDataItem strengthenItemData = Singletons<DataModuleManger>.Instance.GetDataModule<StrengthenItemDataModule>().GetDataByID(data.itemID);
                         // Strengthen items show the Time from their table entry, not num.
-                        lblTop1Time.text = GameTools.TimeToString(out string _4, out string _5, out string _6, strengthenItemData.Data.Time);
+                        lblTop1Time.text = GameTools.TimeToString(out _, out _, out _, strengthenItemData.Data.Time);
                         picIcon.sprite = ResourceManager.LoadTexture(strengthenItemData.Data.Icon);
                         break;
                     case RewardType.Box:

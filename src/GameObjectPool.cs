@@ -74,8 +74,7 @@ public class GameObjectPool<T> : MonoBehaviour where T : UnityEngine.Object
 		// Prefabs load lazily from Resources at path plus name and stay cached for later calls.
 		if (!listPrefabName.ContainsKey(mName))
 		{
-			T preObj = null;
-			preObj = Resources.Load<T>(string.Format("{0}{1}", mPath, mName));
+			T preObj = Resources.Load<T>(string.Format("{0}{1}", mPath, mName));
 			// A name that loads nothing is not cached, so the error below reports it.
 			if (preObj != null)
 			{
@@ -94,7 +93,7 @@ public class GameObjectPool<T> : MonoBehaviour where T : UnityEngine.Object
 			}
 			else
 			{
-				obj = (T)UnityEngine.GameObject.Instantiate(listPrefabName[mName]);
+				obj = UnityEngine.GameObject.Instantiate(listPrefabName[mName]);
 				// Renamed to the key because Instantiate appends "(Clone)", and Despwan would then
 				// miss the object.
 				obj.name = mName;
@@ -157,8 +156,7 @@ public class GameObjectPool<T> : MonoBehaviour where T : UnityEngine.Object
 	{
 		if (!listPrefabName.ContainsKey(mName))
 		{
-			T preObj = null;
-			preObj = Resources.Load<T>(string.Format("{0}{1}", mPath, mName));
+			T preObj = Resources.Load<T>(string.Format("{0}{1}", mPath, mName));
 
 			listPrefab.Add(preObj);
 			listPrefabName.Add(mName, preObj);
@@ -171,7 +169,7 @@ public class GameObjectPool<T> : MonoBehaviour where T : UnityEngine.Object
 			// the key either way. It goes into dicPool only, never into dicOpen.
 			if (mObject == null)
 			{
-				obj = (T)UnityEngine.GameObject.Instantiate(listPrefabName[mName]);
+				obj = UnityEngine.GameObject.Instantiate(listPrefabName[mName]);
 			}
 			else
 			{

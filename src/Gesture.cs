@@ -11,7 +11,7 @@ public class Gesture : MonoBehaviour {
     Vector2 touchPos1;
     Vector2 touchPos2;
 
-    bool isTrue;
+    bool isDragging;
 
     RectTransform map;
 	public RectTransform GroupTop;
@@ -42,7 +42,7 @@ public class Gesture : MonoBehaviour {
 
     void OnDisable()
     {
-        isTrue = false;
+        isDragging = false;
     }
 
     void Update()
@@ -58,12 +58,12 @@ public class Gesture : MonoBehaviour {
         {
             if (Input.GetTouch(0).phase == TouchPhase.Moved)
             {
-                // The first moved frame only records a start point. isTrue is cleared on touch end
+                // The first moved frame only records a start point. isDragging is cleared on touch end
                 // and on disable so that a new drag does not jump.
-                if (!isTrue)
+                if (!isDragging)
                 {
                     touchPos1 = Input.mousePosition;
-                    isTrue = true;
+                    isDragging = true;
                     return;
                 }
 
@@ -99,7 +99,7 @@ public class Gesture : MonoBehaviour {
                 transform.localPosition = pos;
             }else if (Input.GetTouch(0).phase == TouchPhase.Ended)
             {
-                isTrue = false;
+                isDragging = false;
             }
             return;
         }

@@ -195,7 +195,7 @@ public class GroupWarehouse : GroupTopBase<WarehouseWorker>
             PlaySoundManager.Instance.PlayAudio("SettingButton");
         }
         // The second argument is unused when isAuto is false.
-        StartCoroutine(OnWork(false, default(bool)));
+        StartCoroutine(OnWork(false, false));
         GuideManager.instance.CloseGuide(4, true);
 
     }

@@ -69,15 +69,15 @@ public class LevelUpItemValue : ItemBase
                     {
                         // LevelUpCost rows stay white even while that skill runs. The other three
                         // listed types turn yellow, and any type not listed stays white.
-                        case (SkillType.LevelUpCost):
+                        case SkillType.LevelUpCost:
                             break;
-                        case (SkillType.MoveSpeed):
+                        case SkillType.MoveSpeed:
                             lblValue.color = Color.yellow;
                             break;
-                        case (SkillType.WorkerAbility):
+                        case SkillType.WorkerAbility:
                             lblValue.color = Color.yellow;
                             break;
-                        case (SkillType.WorkSpeed):
+                        case SkillType.WorkSpeed:
                             lblValue.color = Color.yellow;
                             break;
                     }
@@ -89,15 +89,15 @@ public class LevelUpItemValue : ItemBase
                 {
                     switch (administrator.AdministratorsTemp.SkillType)
                     {
-                        case (SkillType.LevelUpCost):
+                        case SkillType.LevelUpCost:
                             break;
-                        case (SkillType.MoveSpeed):
+                        case SkillType.MoveSpeed:
                             lblValue.color = Color.yellow;
                             break;
-                        case (SkillType.WorkerAbility):
+                        case SkillType.WorkerAbility:
                             lblValue.color = Color.yellow;
                             break;
-                        case (SkillType.WorkSpeed):
+                        case SkillType.WorkSpeed:
                             lblValue.color = Color.yellow;
                             break;
                     }
@@ -111,15 +111,15 @@ public class LevelUpItemValue : ItemBase
                 {
                     switch (administrator.AdministratorsTemp.SkillType)
                     {
-                        case (SkillType.LevelUpCost):
+                        case SkillType.LevelUpCost:
                             break;
-                        case (SkillType.MoveSpeed):
+                        case SkillType.MoveSpeed:
                             lblValue.color = Color.yellow;
                             break;
-                        case (SkillType.WorkerAbility):
+                        case SkillType.WorkerAbility:
                             lblValue.color = Color.yellow;
                             break;
-                        case (SkillType.WorkSpeed):
+                        case SkillType.WorkSpeed:
                             lblValue.color = Color.yellow;
                             break;
                     }

@@ -134,10 +134,8 @@ public class LevelUpView : ViewBase
     {
         base.OnOpen(value);
         //消息监听
-        EventDispatcher.Instance.AddListenerTrigger("OnGoldChange",
-            new EventDispatcher.EventHandler(OnGoldChange));
-        EventDispatcher.Instance.AddListenerTrigger("GameTimer",
-            new EventDispatcher.EventHandler(OnGameTimer));
+        EventDispatcher.Instance.AddListenerTrigger("OnGoldChange", OnGoldChange);
+        EventDispatcher.Instance.AddListenerTrigger("GameTimer", OnGameTimer);
         actorType = (ActorType)value[0];
         layer = (int)value[1];
         RefreshSelectLevelUp(dicSelectLevelUpType[actorType]);
@@ -374,12 +372,12 @@ public class LevelUpView : ViewBase
         // temps is an out value. Its Value[1] is read for the prompt before the next call
         // overwrites it.
         nowProgress = NumericalFormula.GetLevelProgress(nowLevel, out temps, layer, actorType);
-        int maxLevel = temps.Value[1];
-        lblLevelUpPrompt.text = "Next boost at level " + maxLevel + ".";
+        int nextBoostLevel = temps.Value[1];
+        lblLevelUpPrompt.text = "Next boost at level " + nextBoostLevel + ".";
         // Once the step reaches or passes that level, the preview bar is shown full. The call is
         // still made so that temps describes nextLevel; temps.Key is used below for the diamond
         // fallback.
-        if (nextLevel >= maxLevel)
+        if (nextLevel >= nextBoostLevel)
         {
             NextProgress = 1;
             NumericalFormula.GetLevelProgress(nextLevel, out temps, layer, actorType);
@@ -417,11 +415,9 @@ public class LevelUpView : ViewBase
         {
             case ActorType.ElevatorWorker:
                 lblTitle.text = "Haulier Level" + nowLevel.ToString();
-                ElevatorWorkerDataModule temp = GameTools.GetNowActor<ElevatorWorker>(actorType).DataTemp;
                 break;
             case ActorType.MiningArea:
                 lblTitle.text = "Farmer Shaft" + layer + " Level" + nowLevel.ToString();
-                MineWorkerDataModule mineTemp = GameTools.GetNowActor<MiningArea>(actorType).GetMinerByLayer(layer).DataTemp;
                 break;
             case ActorType.WarehouseWorker:
                 lblTitle.text = "Warehouse Level" + nowLevel.ToString();
@@ -525,21 +521,21 @@ public class LevelUpView : ViewBase
         {
             return;
         }
-        int num = 0;
+        int targetLevel = 0;
         switch (actorType)
         {
             case ActorType.ElevatorWorker:
                 ElevatorWorker actor = GameTools.GetNowActor<ElevatorWorker>(actorType);
                 int nowLevel = actor.Level;
                 int diamond = 0;
-                // Diamonds are summed over levels nowLevel+1 through num inclusive, capped at
+                // Diamonds are summed over levels nowLevel+1 through targetLevel inclusive, capped at
                 // MaxLevel. Level 8 with a step of 10 and max 15 sums levels 9..15.
-                num = nowLevel + selectLeveUp;
-                if (num > actor.DataTemp.MaxLevel)
+                targetLevel = nowLevel + selectLeveUp;
+                if (targetLevel > actor.DataTemp.MaxLevel)
                 {
-                    num = actor.DataTemp.MaxLevel;
+                    targetLevel = actor.DataTemp.MaxLevel;
                 }
-                for (int i = nowLevel + 1; i <= num; i++)
+                for (int i = nowLevel + 1; i <= targetLevel; i++)
                 {
                     diamond += actor.GetDataTempByLevel(i).Data.Diamond;
                 }
@@ -549,19 +545,19 @@ public class LevelUpView : ViewBase
                     Singletons<Playerinfo>.Instance.Diamond += diamond;
                     Singletons<ViewManager>.Instance.OpenView<MoneyAnimationView>(CurrencyType.Diamond);
                 }
-                actor.Level = num;
+                actor.Level = targetLevel;
                 PlaySoundManager.Instance.PlayAudio("ElevatorLevelUp", -1);
                 break;
             case ActorType.WarehouseWorker:
                 WarehouseWorker warehouseWorker = GameTools.GetNowActor<WarehouseWorker>(actorType);
                 nowLevel = warehouseWorker.Level;
                 diamond = 0;
-                num = nowLevel + selectLeveUp;
-                if (num > warehouseWorker.DataTemp.MaxLevel)
+                targetLevel = nowLevel + selectLeveUp;
+                if (targetLevel > warehouseWorker.DataTemp.MaxLevel)
                 {
-                    num = warehouseWorker.DataTemp.MaxLevel;
+                    targetLevel = warehouseWorker.DataTemp.MaxLevel;
                 }
-                for (int i = nowLevel + 1; i <= num; i++)
+                for (int i = nowLevel + 1; i <= targetLevel; i++)
                 {
                     diamond += warehouseWorker.GetDataTempByLevel(i).Data.Diamond;
                 }
@@ -570,19 +566,19 @@ public class LevelUpView : ViewBase
                     Singletons<Playerinfo>.Instance.Diamond += diamond;
                     Singletons<ViewManager>.Instance.OpenView<MoneyAnimationView>(CurrencyType.Diamond);
                 }
-                warehouseWorker.Level = num;
+                warehouseWorker.Level = targetLevel;
                 PlaySoundManager.Instance.PlayAudio("WarehouseLevelUp", -1);
                 break;
             case ActorType.MiningArea:
                 MiningArea miningArea = GameTools.GetNowActor<MiningArea>(actorType);
                 nowLevel = miningArea.GetMinerByLayer(layer).Level;
                 diamond = 0;
-                num = nowLevel + selectLeveUp;
-                if (num > miningArea.GetMinerByLayer(layer).DataTemp.MaxLevel)
+                targetLevel = nowLevel + selectLeveUp;
+                if (targetLevel > miningArea.GetMinerByLayer(layer).DataTemp.MaxLevel)
                 {
-                    num = miningArea.GetMinerByLayer(layer).DataTemp.MaxLevel;
+                    targetLevel = miningArea.GetMinerByLayer(layer).DataTemp.MaxLevel;
                 }
-                for (int i = nowLevel + 1; i <= num; i++)
+                for (int i = nowLevel + 1; i <= targetLevel; i++)
                 {
                     diamond += miningArea.GetMinerByLayer(layer).GetDataTempByLevel(i).Data.Diamond;
                 }
@@ -591,7 +587,7 @@ public class LevelUpView : ViewBase
                     Singletons<Playerinfo>.Instance.Diamond += diamond;
                     Singletons<ViewManager>.Instance.OpenView<MoneyAnimationView>(CurrencyType.Diamond);
                 }
-                miningArea.GetMinerByLayer(layer).Level = num;
+                miningArea.GetMinerByLayer(layer).Level = targetLevel;
                 PlaySoundManager.Instance.PlayAudio("FarmerLevelUp", -1);
                 break;
         }
@@ -626,9 +622,7 @@ public class LevelUpView : ViewBase
     {
         base.OnClose();
         //移除消息监听
-        EventDispatcher.Instance.RemoveListenerTrigger("GameTimer",
-            new EventDispatcher.EventHandler(OnGameTimer));
-        EventDispatcher.Instance.RemoveListenerTrigger("OnGoldChange",
-            new EventDispatcher.EventHandler(OnGoldChange));
+        EventDispatcher.Instance.RemoveListenerTrigger("GameTimer", OnGameTimer);
+        EventDispatcher.Instance.RemoveListenerTrigger("OnGoldChange", OnGoldChange);
     }
 }

@@ -131,34 +131,32 @@ public class MineDataItem : DataItemBase
     /// </summary>
     public string GetSaveStr(int mineID=-1)
     {
-        string str_1 = string.Empty;
-        string str_2 = string.Empty;
-        string str_3 = string.Empty;
+        string warSaveStr = string.Empty;
+        string eleSaveStr = string.Empty;
+        string ariSaveStr = string.Empty;
 
-        string str_4 = IsUnlock ? "1&" : "0&";
+        string unlockStr = IsUnlock ? "1&" : "0&";
 
-        string str_5 = string.Empty;
+        string layerStr = string.Empty;
 
-        string str_6 = IsNow ? "1" : "0";
+        string nowStr = IsNow ? "1" : "0";
 
         if (mineID != -1)
         {
-            str_1 = "&";
-            str_2 = "&";
-            str_3 = "&";
-            str_5 = "&";
+            warSaveStr = "&";
+            eleSaveStr = "&";
+            ariSaveStr = "&";
+            layerStr = "&";
         }
         else
         {
-            str_1 = warehouseWorker.GetSaveStr() + "&";
-            str_2 = elevatorWorker.GetSaveStr() + "&";
-            str_3 = miningArea.GetSaveStr() + "&";
-            str_5 = nowLayerCount + "&";
+            warSaveStr = warehouseWorker.GetSaveStr() + "&";
+            eleSaveStr = elevatorWorker.GetSaveStr() + "&";
+            ariSaveStr = miningArea.GetSaveStr() + "&";
+            layerStr = nowLayerCount + "&";
         }
 
-        string value = str_1 + str_2 + str_3 + str_4 + str_5 + str_6;
-
-        return value;
+        return warSaveStr + eleSaveStr + ariSaveStr + unlockStr + layerStr + nowStr;
     }
     public void SetData(string saveStr)
     {

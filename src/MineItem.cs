@@ -175,13 +175,13 @@ public class MineItem : ItemBase {
             objArrow.SetActive(false);
         } else {
             //默认升级倍数
-            int nowSelsectIndex = nowLevel + 1;
-            int barracksSelsectIndex1 = nowLevel + 10;
-            int barracksSelsectIndex2 = nowLevel + 50;
+            int levelOne = nowLevel + 1;
+            int levelTen = nowLevel + 10;
+            int levelFifty = nowLevel + 50;
             //花费
-            double spendOne = NumericalFormula.GetLevelUpSpend(miner.Layer, nowSelsectIndex, ActorType.MiningArea);
-            double spendTen = NumericalFormula.GetLevelUpSpend(miner.Layer, barracksSelsectIndex1, ActorType.MiningArea);
-            double spendFifty = NumericalFormula.GetLevelUpSpend(miner.Layer, barracksSelsectIndex2, ActorType.MiningArea);
+            double spendOne = NumericalFormula.GetLevelUpSpend(miner.Layer, levelOne, ActorType.MiningArea);
+            double spendTen = NumericalFormula.GetLevelUpSpend(miner.Layer, levelTen, ActorType.MiningArea);
+            double spendFifty = NumericalFormula.GetLevelUpSpend(miner.Layer, levelFifty, ActorType.MiningArea);
             //三级显示,一级显示,二级显示三级隐藏
             if (Singletons<Playerinfo>.Instance.Gold >= spendFifty) {
                 objArrow.SetActive(true);
@@ -264,15 +264,15 @@ public class MineItem : ItemBase {
 
     //播放地上动画
     private void OnPlayFarmTween(object value) {
-        // The payload is object[] { int id, bool play }. Only the item whose layer equals the id
+        // The payload is object[] { int layer, bool play }. Only the item on that layer
         // toggles its farm tweens, and objFarm must already exist.
         object[] obj = (object[])value;
-        int mainId = (int)obj[0];
-        bool isValue = (bool)obj[1];
-        if (mainId == this.Miner.Layer) {
+        int layer = (int)obj[0];
+        bool isPlay = (bool)obj[1];
+        if (layer == this.Miner.Layer) {
             UITweener[] play = objFarm.GetComponentsInChildren<UITweener>();
             for (int i = 0; i < play.Length; i++) {
-                play[i].enabled = isValue;
+                play[i].enabled = isPlay;
             }
         }
     }
@@ -391,21 +391,21 @@ public class MineItem : ItemBase {
 
     //管理员切换
     private void OnNowAdminChange(object value) {
-        ActorType aminType;
+        ActorType actorType;
         int layer;
         // Null means this shaft. Otherwise the payload is object[] { ActorType, int layer }, and
         // only a MiningArea change on this layer is applied.
         if (value == null) {
-            aminType = ActorType.MiningArea;
+            actorType = ActorType.MiningArea;
             layer = Miner.Layer;
         } else {
             object[] array = (object[])value;
 
-            aminType = (ActorType)array[0];
+            actorType = (ActorType)array[0];
             layer = (int)array[1];
         }
         bool isAdmin = miner.NowWorkAdmin != null;
-        if (aminType == ActorType.MiningArea && layer == Miner.Layer) {
+        if (actorType == ActorType.MiningArea && layer == Miner.Layer) {
             //设置管理员背景颜色
             RefreshAdminColor(isAdmin);
             if (isAdmin) {

@@ -28,13 +28,13 @@ public static class NumericalFormula
         switch (type)
         {
             case ActorType.ElevatorWorker:
-                nowAdmin = (GameTools.GetActorByMine<ElevatorWorker>(ActorType.ElevatorWorker, mineID) as ElevatorWorker).NowWorkAdmin;
+                nowAdmin = GameTools.GetActorByMine<ElevatorWorker>(ActorType.ElevatorWorker, mineID).NowWorkAdmin;
                 break;
             case ActorType.MiningArea:
-                nowAdmin = (GameTools.GetActorByMine<MiningArea>(ActorType.MiningArea, mineID) as MiningArea).GetMinerByLayer(layer).NowWorkAdmin;
+                nowAdmin = GameTools.GetActorByMine<MiningArea>(ActorType.MiningArea, mineID).GetMinerByLayer(layer).NowWorkAdmin;
                 break;
             case ActorType.WarehouseWorker:
-                nowAdmin = (GameTools.GetActorByMine<WarehouseWorker>(ActorType.WarehouseWorker, mineID) as WarehouseWorker).NowWorkAdmin;
+                nowAdmin = GameTools.GetActorByMine<WarehouseWorker>(ActorType.WarehouseWorker, mineID).NowWorkAdmin;
                 break;
         }
 
@@ -77,15 +77,9 @@ public static class NumericalFormula
     private static double GetMineWorkerAbility(int layer, int level, int mineID = -1)
     {
         MiningArea miningArea = GameTools.GetActorByMine<MiningArea>(ActorType.MiningArea, mineID);
-        MineWorkerDataItem minerDataTemp = miningArea.GetMinerByLayer(layer).GetNowLevelDataTemp;
-        double tempWorkerAbility = 0;
-
-        MineWorkerDataItem tempItem = null;
-        tempItem = miningArea.GetMinerByLayer(layer).GetDataTempByLevel(level);
+        MineWorkerDataItem tempItem = miningArea.GetMinerByLayer(layer).GetDataTempByLevel(level);
         // Level ability × layer factor × reset multiple, e.g. 5 × 2 × 3 = 30.
-        tempWorkerAbility = tempItem.WorkerAbility * Singletons<DataModuleManger>.Instance.GetDataModule<MineLayerInfoDataModule>().GetDataByLayer(layer).WorkerAbility * Singletons<DataModuleManger>.Instance.GetDataModule<ResetGameDataModule>().GetNowMineNowResetGameData().Data.ResetMultiple;
-
-        return tempWorkerAbility;
+        return tempItem.WorkerAbility * Singletons<DataModuleManger>.Instance.GetDataModule<MineLayerInfoDataModule>().GetDataByLayer(layer).WorkerAbility * Singletons<DataModuleManger>.Instance.GetDataModule<ResetGameDataModule>().GetNowMineNowResetGameData().Data.ResetMultiple;
     }
 
     /// <summary>
@@ -93,14 +87,10 @@ public static class NumericalFormula
     /// </summary>
     private static double GetElevatorWorkerAbility(int level, int mineID = -1)
     {
-        ElevatorWorker elevatorWorker = (ElevatorWorker)GameTools.GetActorByMine<ElevatorWorker>(ActorType.ElevatorWorker, mineID);
-        double tempWorkerAbility = 0;
-        ElevatorWorkerDataItem tempItem = null;
-        tempItem = elevatorWorker.GetDataTempByLevel(level);
+        ElevatorWorker elevatorWorker = GameTools.GetActorByMine<ElevatorWorker>(ActorType.ElevatorWorker, mineID);
+        ElevatorWorkerDataItem tempItem = elevatorWorker.GetDataTempByLevel(level);
         // Level ability × reset multiple. The elevator has no layer factor.
-        tempWorkerAbility = tempItem.WorkerAbility * Singletons<DataModuleManger>.Instance.GetDataModule<ResetGameDataModule>().GetNowMineNowResetGameData().Data.ResetMultiple;
-
-        return tempWorkerAbility;
+        return tempItem.WorkerAbility * Singletons<DataModuleManger>.Instance.GetDataModule<ResetGameDataModule>().GetNowMineNowResetGameData().Data.ResetMultiple;
     }
 
     /// <summary>
@@ -108,13 +98,9 @@ public static class NumericalFormula
     /// </summary>
     private static double GetWarehouseWorkerAbility(int level, int mineID)
     {
-        WarehouseWorker warehouseWorker = (WarehouseWorker)GameTools.GetActorByMine<WarehouseWorker>(ActorType.WarehouseWorker, mineID);
-        double tempWorkerAbility = 0;
-        WarehouseWorkerDataItem tempItem = null;
-        tempItem = warehouseWorker.GetDataTempByLevel(level);
-        tempWorkerAbility = tempItem.WorkerAbility * Singletons<DataModuleManger>.Instance.GetDataModule<ResetGameDataModule>().GetNowMineNowResetGameData().Data.ResetMultiple;
-
-        return tempWorkerAbility;
+        WarehouseWorker warehouseWorker = GameTools.GetActorByMine<WarehouseWorker>(ActorType.WarehouseWorker, mineID);
+        WarehouseWorkerDataItem tempItem = warehouseWorker.GetDataTempByLevel(level);
+        return tempItem.WorkerAbility * Singletons<DataModuleManger>.Instance.GetDataModule<ResetGameDataModule>().GetNowMineNowResetGameData().Data.ResetMultiple;
     }
 
     /// <summary>
@@ -427,12 +413,12 @@ public static class NumericalFormula
         int min = kvp.Value[0];
         int max = kvp.Value[1];
 
-        int value = max - min;
-        int value2 = nowLevel - min;
+        int bandSize = max - min;
+        int levelInBand = nowLevel - min;
 
         // Float division, so a band with max equal to min gives Infinity or NaN instead of
         // throwing.
-        result = (float)value2 / (float)value;
+        result = (float)levelInBand / bandSize;
 
         return result;
     }
@@ -671,21 +657,21 @@ public static class NumericalFormula
             }
             result = maxValue;
 
-            float floatValue = 1f;
+            float spendMultiple = 1f;
 
             switch (actorType)
             {
                 case ActorType.WarehouseWorker:
                 case ActorType.ElevatorWorker:
-                    floatValue = 8f;
+                    spendMultiple = 8f;
                     break;
                 case ActorType.MiningArea:
-                    floatValue = 4.5f;
+                    spendMultiple = 4.5f;
                     break;
             }
             for (int i = maxCount + 1; i <= actor.CreateAdminCount; i++)
             {
-                result *= floatValue;
+                result *= spendMultiple;
             }
         }
 

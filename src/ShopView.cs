@@ -602,8 +602,8 @@ public class ShopView : ViewBase
                 groupInfoNum.SetActive(false);
                 lblInfoDes.gameObject.SetActive(true);
                 ShopStrengthenItem item = shop as ShopStrengthenItem;
-                string str1, str2, str3;
-                lblInfoDes.text = item.DataTemp.Data.Multiple + "x income for " + GameTools.TimeToString(out str1, out str2, out str3, item.DataTemp.Data.Time) + " in all farmer";
+                string hour, minute, second;
+                lblInfoDes.text = item.DataTemp.Data.Multiple + "x income for " + GameTools.TimeToString(out hour, out minute, out second, item.DataTemp.Data.Time) + " in all farmer";
                 picInfoIcon.sprite = ResourceManager.LoadTexture(item.DataTemp.Data.Icon);
                 if (item.ShopData.Data.ItemID == 3001 && !GuideManager.instance.CheckGuidePlay(7))
                 {

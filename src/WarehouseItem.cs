@@ -200,10 +200,10 @@ public class WarehouseItem : MonoBehaviour
                         lblGoldValue.gameObject.SetActive(false);
                     }
                     transform.localPosition = Vector2.MoveTowards(transform.localPosition, endPoint, speed);
-                    float value = Vector3.Distance(transform.localPosition, endPoint);
+                    float distance = Vector3.Distance(transform.localPosition, endPoint);
                     // Arrival counts within 3 units. MoveTowards never overshoots, so the figure
                     // can stop up to 3 units short.
-                    if (value <= 3f)
+                    if (distance <= 3f)
                     {
                         spine.OnPlay(roleData.DataTemp.Data.SpineIdle, 1);
                         spine.transform.localScale = new Vector2(-1 * 26, 26);

@@ -217,10 +217,10 @@ public class WorkerItem : MonoBehaviour
                     sldValue.gameObject.SetActive(false);
                     transform.localPosition = Vector2.MoveTowards(transform.localPosition, 
                         minePoint, speed);
-                    float valueF = Vector3.Distance(transform.localPosition, minePoint);
+                    float distance = Vector3.Distance(transform.localPosition, minePoint);
                     // Needs exact arrival. MoveTowards lands exactly on the target, so this is
                     // reached.
-                    if (valueF <= 0f)
+                    if (distance <= 0f)
                     {
                         if (miner.NowWorkAdmin != null && miner.NowWorkAdmin.IsUseSkill
     && miner.NowWorkAdmin.AdministratorsTemp.SkillType ==
@@ -268,8 +268,7 @@ public class WorkerItem : MonoBehaviour
                         double workerSpeed = NumericalFormula.GetWorkSpeed(ActorType.MiningArea, miner.Layer, miner.Level, false);
                         // Dig time equals ability divided by speed. For example, ability 50 at
                         // speed 10 takes 5 s. It is computed once per dig.
-                        double allTimeTemp1 = workerAbility / workerSpeed;
-                        allTime =(float)allTimeTemp1;
+                        allTime = (float)(workerAbility / workerSpeed);
                     }
                     sldValue.value = workingTime / allTime;
 
