@@ -110,7 +110,6 @@ public class AdministratorsView : ViewBase
         EventDispatcher.Instance.AddListenerTrigger("OnGoldChange", OnGoldChange);
         actorType = (ActorType)value[0];
         layer = (int)value[1];
-        string spirterName = string.Empty;
         switch (actorType)
         {
             case ActorType.ElevatorWorker: 
@@ -136,8 +135,7 @@ public class AdministratorsView : ViewBase
                 GameTools.FindComponent<Image>(btnWorkSpeed.transform, "Image").sprite = ResourceManager.LoadTexture(GameConfigs.DicAdminSkillIcon[SkillType.WorkSpeed]);
                 break;
         }
-        spirterName = GameConfigs.DicActorName[actorType] + "Manager";
-        lblTitle.text = spirterName;
+        lblTitle.text = GameConfigs.DicActorName[actorType] + "Manager";
         picGoldIcon.sprite = ResourceManager.LoadTextureByMainland("UI_Icon_Cu02");
         InitData(null);
         OnGoldChange(null);

@@ -51,8 +51,7 @@ public class BoxItemResultDataModule : DataModuleBase
         {
             if (list[i].ID == 1000)
             {
-                BoxItemResultDataItem data = new BoxItemResultDataItem(list[i]);
-                return data;
+                return new BoxItemResultDataItem(list[i]);
             }
         }
 

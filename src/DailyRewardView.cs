@@ -188,12 +188,12 @@ public class DailyRewardView : ViewBase
                 info.desInfo = adminItem.Data.Name;
                 break;
             case RewardType.ScienceCoin:
-                ItemDataItem newItem = Singletons<DataModuleManger>.Instance.GetDataModule<ItemDataModule>().GetDataByID(SelectItem.Data.Data.RewardItemID);
+                ItemDataItem scienceCoinItem = Singletons<DataModuleManger>.Instance.GetDataModule<ItemDataModule>().GetDataByID(SelectItem.Data.Data.RewardItemID);
                 Singletons<Playerinfo>.Instance.AddScienceCoin(SelectItem.Data.Data.RewardItemID - 4002, SelectItem.Data.Data.Num);
                 info.isBigIcon = false;
                 info.iconName = SelectItem.Data.Data.Icon;
                 info.isDes = true;
-                info.desInfo = newItem.Data.Name;
+                info.desInfo = scienceCoinItem.Data.Name;
                 break;
             case RewardType.StrengthenItem:
                 StrengthenItemDataItem strengthItem = Singletons<DataModuleManger>.Instance.GetDataModule<StrengthenItemDataModule>().GetDataByID(SelectItem.Data.Data.RewardItemID);

@@ -89,13 +89,13 @@ public class ExploreData
             {
                 // Row layout: [0] reward type, [1] item ID or -1, [2] amount or -1. Only when both
                 // ID and amount are given is the reward fixed.
-                int[] itemIDList = dataTemp.ListRewardItem[i];
+                int[] rewardRow = dataTemp.ListRewardItem[i];
                 // 必出,直接添加
-                if (itemIDList[1] != -1 && itemIDList[2] != -1)
+                if (rewardRow[1] != -1 && rewardRow[2] != -1)
                 {
-                    rewardData.itemID = itemIDList[1];
-                    rewardData.num = itemIDList[2];
-                    rewardData.rewardType = (RewardType)itemIDList[0];
+                    rewardData.itemID = rewardRow[1];
+                    rewardData.num = rewardRow[2];
+                    rewardData.rewardType = (RewardType)rewardRow[0];
                     rewardData.roundType = RewardRoundType.Normal;
                 }
                 else  //不确定的随机添加
@@ -103,7 +103,7 @@ public class ExploreData
                     List<ExploreDataItem.RoundItem> list = dataTemp.GetRewardWeightByIndex(i);
                     // A random ID keeps a fixed amount unless [2] is also -1. In that case the
                     // amount is rolled from the chosen item's MinNum/MaxNum.
-                    if (itemIDList[1] == -1) //两个都随机,类型都是确定的
+                    if (rewardRow[1] == -1) //两个都随机,类型都是确定的
                     {
                         // 先按照权重生成道具ID
                         List<int> temp = new List<int>();
@@ -133,13 +133,13 @@ public class ExploreData
                         }
                         // 生成随机数量
                         int Num = 0;
-                        if (itemIDList[2]==-1)
+                        if (rewardRow[2]==-1)
                         {
                             Num = GameTools.GetRandomForInt(list[dataIndex].MinNum, list[dataIndex].MaxNum);
                         }
                         else
                         {
-                            Num = itemIDList[2];
+                            Num = rewardRow[2];
                         }
                        
                         rewardData.itemID = ItemID;
@@ -147,17 +147,17 @@ public class ExploreData
                         rewardData.roundType = RewardRoundType.RoundHalf;
                         rewardData.num = Num;
                     }
-                    else if (itemIDList[2] == -1) // ID固定,数量随机
+                    else if (rewardRow[2] == -1) // ID固定,数量随机
                     {
-                        rewardData.itemID = itemIDList[1];
-                        rewardData.rewardType = (RewardType)itemIDList[0];
+                        rewardData.itemID = rewardRow[1];
+                        rewardData.rewardType = (RewardType)rewardRow[0];
                         rewardData.roundType = RewardRoundType.RoundHalf;
                         // If the fixed ID has no row in list, dataIndex stays 0 and the first
                         // row's amount range is used.
                         int dataIndex = 0;
                         for (int j = 0; j < list.Count; j++)
                         {
-                            if (list[j].ItemID == itemIDList[1])
+                            if (list[j].ItemID == rewardRow[1])
                             {
                                 dataIndex = j;
                                 break;
@@ -207,7 +207,7 @@ public class ExploreData
         string str = DataTemp.Data.ID+",";
         string strTime = Time + ",";
         string strStar = isStart ? "1," : "0,";
-        string str1 = string.Empty;
+        string strReward = string.Empty;
         for (int i = 0; i < listRewardItem.Count; i++)
         {
             string strTemp = string.Empty;
@@ -215,12 +215,10 @@ public class ExploreData
             strTemp += listRewardItem[i].itemID+ "_";
             strTemp += listRewardItem[i].num + "_";
             strTemp += (int)listRewardItem[i].roundType;
-            str1 += strTemp + "&";
+            strReward += strTemp + "&";
         }
 
-        string result = str + strTime + strStar + str1; // 格式id,时间,开关,[道具类型_道具ID_道具数量_随机类型]&
-
-        return result;
+        return str + strTime + strStar + strReward; // 格式id,时间,开关,[道具类型_道具ID_道具数量_随机类型]&
     }
     private void ReadData(string saveStr)
     {
@@ -232,8 +230,8 @@ public class ExploreData
             int id = int.Parse(result[0]);
             int time = int.Parse(result[1]);
             isStart = result[2] == "1";
-            string str1 = result[3];
-            string[] data = str1.Split('&');
+            string strReward = result[3];
+            string[] data = strReward.Split('&');
             for (int i = 0; i < data.Length; i++)
             {
                 // The '&' after the last reward leaves an empty trailing piece, which is skipped.

@@ -37,8 +37,6 @@ public class LoadingView : MonoBehaviour
     /// </summary>
     IEnumerator Yield()
     {
-        MineDataItem mineData = GameTools.GetNowMine;
-        MineLayerInfoDataModule mineLayerData = Singletons<DataModuleManger>.Instance.GetDataModule<MineLayerInfoDataModule>();
         for (int j = 1; j <= 30; j++)
         {
             for (int i = 1; i <= 200; i++)
@@ -55,7 +53,6 @@ public class LoadingView : MonoBehaviour
             }
         }
 
-        ElevatorWorker elevatorWorker = GameTools.GetNowActor<ElevatorWorker>(ActorType.ElevatorWorker);
         for (int i = 1; i <= 500; i++)
         {
             NumericalFormula.SetLevelUpSpendByLevel(i, ActorType.ElevatorWorker, 1);
@@ -67,7 +64,6 @@ public class LoadingView : MonoBehaviour
             }
         }
 
-        WarehouseWorker warehouseWorker = GameTools.GetNowActor<WarehouseWorker>(ActorType.WarehouseWorker);
         for (int i = 1; i <= 500; i++)
         {
             NumericalFormula.SetLevelUpSpendByLevel(i, ActorType.WarehouseWorker, 1);

@@ -87,12 +87,10 @@ public class MainlandDataItem : DataItemBase
 
     public string GetSaveStr()
     {
-        string str_1 = IsUnlock ? "1," : "0,";
-        string str_2 = IsNow ? "1" : "0";
+        string unLockStr = IsUnlock ? "1," : "0,";
+        string isNowStr = IsNow ? "1" : "0";
 
-        string value = str_1+ str_2;
-
-        return value;
+        return unLockStr + isNowStr;
     }
     /// <summary>
     /// Accepts only exactly two comma-separated parts. An empty or malformed entry keeps the

@@ -39,10 +39,10 @@ public static class PlayerPrefsTools
     /// </summary>
     public static string PlayerInfo_ResetGameCount
     {
-        get { return PlayerInfo__ResetGameCountByMine(GameTools.GetNowMine.Data.ID); }
+        get { return PlayerInfo_ResetGameCountByMine(GameTools.GetNowMine.Data.ID); }
     }
 
-    public static string PlayerInfo__ResetGameCountByMine(int mineId)
+    public static string PlayerInfo_ResetGameCountByMine(int mineId)
     {
         return "PlayerInfo_ResetGameCount_" + mineId;
     }

@@ -112,9 +112,7 @@ public class Playerinfo : Singletons<Playerinfo>
     }
     public double GetGoldByMainID(int mainID)
     {
-        double result = 0.0;
-        result = PlayerPrefsTools.GetDouble(PlayerPrefsTools.PlayerInfo_GoldByMain(mainID), 10);
-        return result;
+        return PlayerPrefsTools.GetDouble(PlayerPrefsTools.PlayerInfo_GoldByMain(mainID), 10);
     }
     public void SetGoldByMainID(int mainId, double value)
     {
@@ -152,14 +150,11 @@ public class Playerinfo : Singletons<Playerinfo>
     }
     public int GetResetGameCount(int mineId)
     {
-
-        int count = PlayerPrefsTools.GetInt(PlayerPrefsTools.PlayerInfo__ResetGameCountByMine(mineId), 0);
-        return count;
-
+        return PlayerPrefsTools.GetInt(PlayerPrefsTools.PlayerInfo_ResetGameCountByMine(mineId), 0);
     }
     public void SetResetGameCount(int mineId, int count)
     {
-        PlayerPrefsTools.SetData(PlayerPrefsTools.PlayerInfo__ResetGameCountByMine(mineId), count);
+        PlayerPrefsTools.SetData(PlayerPrefsTools.PlayerInfo_ResetGameCountByMine(mineId), count);
 
     }
     #endregion
@@ -266,8 +261,7 @@ public class Playerinfo : Singletons<Playerinfo>
     }
     public int GetScienceCoin(int mainlandID)
     {
-        int count = PlayerPrefsTools.GetInt(PlayerPrefsTools.GetPlayerInfo_ScienceCoin(mainlandID), 0);
-        return count;
+        return PlayerPrefsTools.GetInt(PlayerPrefsTools.GetPlayerInfo_ScienceCoin(mainlandID), 0);
     }
     /// <summary>
     /// A negative addValue spends points and clamps at 0. For example, 5 plus -8 gives 0.
@@ -297,8 +291,7 @@ public class Playerinfo : Singletons<Playerinfo>
     }
     public int GetBuyScienceCoinCont(int mainlandID)
     {
-        int count = PlayerPrefsTools.GetInt(PlayerPrefsTools.GetPlayerInfo_BuyScienceCoinCont(mainlandID), 0);
-        return count;
+        return PlayerPrefsTools.GetInt(PlayerPrefsTools.GetPlayerInfo_BuyScienceCoinCont(mainlandID), 0);
     }
     public void SetBuyScienceCoinCont(int mainlandID, int addCount)
     {
@@ -326,21 +319,20 @@ public class Playerinfo : Singletons<Playerinfo>
     }
     public int GetConsumeScienceCoin(int mainlandID)
     {
-        int count = PlayerPrefsTools.GetInt(PlayerPrefsTools.GetPlayerInfo_ConsumeScienceCoin(mainlandID), 0);
-        return count;
+        return PlayerPrefsTools.GetInt(PlayerPrefsTools.GetPlayerInfo_ConsumeScienceCoin(mainlandID), 0);
     }
     /// <summary>
     /// Same clamp at 0, and unlike AddScienceCoin it raises no event.
     /// </summary>
     public void AddConsumeScienceCoin(int mainlandID, int addValue)
     {
-        int scienceCoin = PlayerPrefsTools.GetInt(PlayerPrefsTools.GetPlayerInfo_ConsumeScienceCoin(mainlandID), 0);
-        scienceCoin += addValue;
-        if (scienceCoin < 0)
+        int count = PlayerPrefsTools.GetInt(PlayerPrefsTools.GetPlayerInfo_ConsumeScienceCoin(mainlandID), 0);
+        count += addValue;
+        if (count < 0)
         {
-            scienceCoin = 0;
+            count = 0;
         }
-        PlayerPrefsTools.SetData(PlayerPrefsTools.GetPlayerInfo_ConsumeScienceCoin(mainlandID), scienceCoin);
+        PlayerPrefsTools.SetData(PlayerPrefsTools.GetPlayerInfo_ConsumeScienceCoin(mainlandID), count);
     }
 
     #region 重置科研点
@@ -874,35 +866,35 @@ public class Playerinfo : Singletons<Playerinfo>
         }
         else
         {
-            List<RoleCard> RoleCard = new List<RoleCard>();
+            List<RoleCard> roleCards = new List<RoleCard>();
 
             string[] cardListString = listRoleCard.Split('|');
             for (int i = 0; i < cardListString.Length; i++)
             {
                 if (!string.IsNullOrEmpty(cardListString[i]))
                 {
-                    RoleCard.Add(new RoleCard(cardListString[i]));
+                    roleCards.Add(new RoleCard(cardListString[i]));
                 }
             }
 
-            for (int i = 0; i < RoleCard.Count; i++)
+            for (int i = 0; i < roleCards.Count; i++)
             {
-                if (!DicRoleCard.ContainsKey(RoleCard[i].DataTemp.ActorType))
+                if (!DicRoleCard.ContainsKey(roleCards[i].DataTemp.ActorType))
                 {
-                    DicRoleCard[RoleCard[i].DataTemp.ActorType] = new Dictionary<GradeType, List<RoleCard>>();
+                    DicRoleCard[roleCards[i].DataTemp.ActorType] = new Dictionary<GradeType, List<RoleCard>>();
                 }
-                if (!DicRoleCard[RoleCard[i].DataTemp.ActorType].ContainsKey(RoleCard[i].DataTemp.GradeType))
+                if (!DicRoleCard[roleCards[i].DataTemp.ActorType].ContainsKey(roleCards[i].DataTemp.GradeType))
                 {
-                    DicRoleCard[RoleCard[i].DataTemp.ActorType][RoleCard[i].DataTemp.GradeType] = new List<RoleCard>();
+                    DicRoleCard[roleCards[i].DataTemp.ActorType][roleCards[i].DataTemp.GradeType] = new List<RoleCard>();
                 }
-                if (DicRoleCard[RoleCard[i].DataTemp.ActorType][RoleCard[i].DataTemp.GradeType] == null)
+                if (DicRoleCard[roleCards[i].DataTemp.ActorType][roleCards[i].DataTemp.GradeType] == null)
                 {
-                    DicRoleCard[RoleCard[i].DataTemp.ActorType][RoleCard[i].DataTemp.GradeType] = new List<RoleCard>();
+                    DicRoleCard[roleCards[i].DataTemp.ActorType][roleCards[i].DataTemp.GradeType] = new List<RoleCard>();
                 }
-                DicRoleCard[RoleCard[i].DataTemp.ActorType][RoleCard[i].DataTemp.GradeType].Add(RoleCard[i]);
-                if (RoleCard[i].IsUse)
+                DicRoleCard[roleCards[i].DataTemp.ActorType][roleCards[i].DataTemp.GradeType].Add(roleCards[i]);
+                if (roleCards[i].IsUse)
                 {
-                    DicNowSelectCard[RoleCard[i].DataTemp.ActorType] = RoleCard[i];
+                    DicNowSelectCard[roleCards[i].DataTemp.ActorType] = roleCards[i];
                 }
             }
         }
@@ -928,22 +920,22 @@ public class Playerinfo : Singletons<Playerinfo>
             if (!string.IsNullOrEmpty(strengthenItemArray[i]))
             {
                 string[] itemStrArray = strengthenItemArray[i].Split(',');
-                int id = int.Parse(itemStrArray[0]);
-                int count = int.Parse(itemStrArray[1]);
+                int multiple = int.Parse(itemStrArray[0]);
+                int time = int.Parse(itemStrArray[1]);
                 // The copy keeps the saved value from before offline time is taken off, and it is
                 // not cleared between loads.
-                DicUseStrengthenItemCopy[id] = count;
+                DicUseStrengthenItemCopy[multiple] = time;
                 // For example, 600 saved with 250 offline gives 350, and with 900 offline gives 0.
                 // -10 is kept as it is.
-                if(count != -10)
+                if(time != -10)
                 {
-                    count -= offLineTime;
+                    time -= offLineTime;
                 }
-                if (count < 0 && count!=-10)
+                if (time < 0 && time!=-10)
                 {
-                    count = 0;
+                    time = 0;
                 }
-                DicUseStrengthenItem[id] = count;
+                DicUseStrengthenItem[multiple] = time;
             }
         }
     }
@@ -1022,8 +1014,8 @@ public class Playerinfo : Singletons<Playerinfo>
     private void GetScienceCoinData()
     {
         listScienceCoinData.Clear();
-        string cardListString = PlayerPrefsTools.GetString("ListScienceCoinData", string.Empty);
-        if (string.IsNullOrEmpty(cardListString))
+        string scienceCoinListString = PlayerPrefsTools.GetString("ListScienceCoinData", string.Empty);
+        if (string.IsNullOrEmpty(scienceCoinListString))
         {
             foreach (var data in Singletons<DataModuleManger>.Instance.GetDataModule<ScienceCoinDataModule>().dicData)
             {
@@ -1033,12 +1025,12 @@ public class Playerinfo : Singletons<Playerinfo>
         }
         else
         {
-            string[] cardListStrings = cardListString.Split(';');
-            for (int i = 0; i < cardListStrings.Length; i++)
+            string[] scienceCoinListStrings = scienceCoinListString.Split(';');
+            for (int i = 0; i < scienceCoinListStrings.Length; i++)
             {
-                if (!string.IsNullOrEmpty(cardListStrings[i]))
+                if (!string.IsNullOrEmpty(scienceCoinListStrings[i]))
                 {
-                    ScienceCoinData item = new ScienceCoinData(cardListStrings[i]);
+                    ScienceCoinData item = new ScienceCoinData(scienceCoinListStrings[i]);
                     listScienceCoinData.Add(item);
                 }
             }
@@ -1051,12 +1043,12 @@ public class Playerinfo : Singletons<Playerinfo>
     /// </summary>
     public void SaveScienceCoinData()
     {
-        string cardListString = string.Empty;
+        string scienceCoinListString = string.Empty;
         for (int i = 0; i < listScienceCoinData.Count; i++)
         {
-            cardListString += listScienceCoinData[i].GetSaveStr();
+            scienceCoinListString += listScienceCoinData[i].GetSaveStr();
         }
-        PlayerPrefsTools.SetData("ListScienceCoinData", cardListString);
+        PlayerPrefsTools.SetData("ListScienceCoinData", scienceCoinListString);
     }
     private void ReadExploreListData()
     {
@@ -1076,12 +1068,12 @@ public class Playerinfo : Singletons<Playerinfo>
     /// </summary>
     public void SaveExploreListData()
     {
-        string cardListString = string.Empty;
+        string exploreListString = string.Empty;
         for (int i = 0; i < ListSelectExploreItem.Count; i++)
         {
-            cardListString += ListSelectExploreItem[i].GetSaveStr() + "|";
+            exploreListString += ListSelectExploreItem[i].GetSaveStr() + "|";
         }
-        PlayerPrefsTools.SetData("SelectExploreListData", cardListString);
+        PlayerPrefsTools.SetData("SelectExploreListData", exploreListString);
     }
     #endregion
 }

@@ -154,7 +154,6 @@ public class RoleCard  {
 
     public string GetSaveStr()
     {
-        string str = string.Empty;
         string strId = DataTemp.Data.ID + ";";
         string strNowNum = NowNum + ";";
         string strMaxNum = MaxNum + ";";
@@ -162,8 +161,7 @@ public class RoleCard  {
         string strIsUse = isUse?"1":"0";
         // Layout: "id;now;max;level;use" closed by '|', which separates cards in a combined
         // string.
-        str = strId + strNowNum + strMaxNum + strLevel + strIsUse+"|";
-        return str;
+        return strId + strNowNum + strMaxNum + strLevel + strIsUse+"|";
     }
 
     public void ReadData(string saveStr)
@@ -172,18 +170,18 @@ public class RoleCard  {
         // Fewer than five fields leaves the card without data.
         if (strArray.Length>=5)
         {
-            string str1 = strArray[0];
-            string str2 = strArray[1];
-            string str3 = strArray[2];
-            string str4 = strArray[3];
-            string str5 = strArray[4];
-            dataTemp = Singletons<DataModuleManger>.Instance.GetDataModule<RoleCardDataModule>().GetDataByID(int.Parse(str1));
+            string strId = strArray[0];
+            string strNowNum = strArray[1];
+            string strMaxNum = strArray[2];
+            string strLevel = strArray[3];
+            string strIsUse = strArray[4];
+            dataTemp = Singletons<DataModuleManger>.Instance.GetDataModule<RoleCardDataModule>().GetDataByID(int.Parse(strId));
             // Fields are set directly, not through the setters. Loading therefore never re-runs
             // level-ups, and MaxNum comes from the save rather than the table.
-            nowNum = int.Parse(str2);
-            maxNum = int.Parse(str3);
-            level = int.Parse(str4);
-            isUse = str5 == "1";
+            nowNum = int.Parse(strNowNum);
+            maxNum = int.Parse(strMaxNum);
+            level = int.Parse(strLevel);
+            isUse = strIsUse == "1";
         }
     }
     #endregion

@@ -88,98 +88,98 @@ public class ScienceCoinAttribute
         // Indexes are fixed positions matching SaveData's order. A string with fewer sections
         // throws IndexOutOfRangeException.
         string[] strArray = saveStr.Split(';');
-        string str1 = strArray[0];
-        string[] array1 = str1.Split('|');
-        for (int i = 0; i < array1.Length; i++)
+        string strDicMineIncome = strArray[0];
+        string[] pairs = strDicMineIncome.Split('|');
+        for (int i = 0; i < pairs.Length; i++)
         {
             // Map sections hold "key,value|" pairs, values in the invariant culture, since ','
             // separates them from their keys. The '|' after the last pair leaves an empty piece,
             // which is skipped.
-            if (!string.IsNullOrEmpty(array1[i]))
+            if (!string.IsNullOrEmpty(pairs[i]))
             {
-                string[] array2 = array1[i].Split(',');
-                DicMineIncome[int.Parse(array2[0])] = float.Parse(array2[1], System.Globalization.CultureInfo.InvariantCulture);
+                string[] pair = pairs[i].Split(',');
+                DicMineIncome[int.Parse(pair[0])] = float.Parse(pair[1], System.Globalization.CultureInfo.InvariantCulture);
             }
         }
-        string str2 = strArray[1];
-        string str3 = strArray[2];
-        string str4 = strArray[3];
-        string str5 = strArray[4];
-        string str6 = strArray[5];
-        string str7 = strArray[6];
-        string str8 = strArray[7];
-        string str9 = strArray[8];
-        array1 = str9.Split('|');
-        for (int i = 0; i < array1.Length; i++)
+        string strRemoveObsTime = strArray[1];
+        string strRemoveObsSpend = strArray[2];
+        string strDoubleVideoTime = strArray[3];
+        string strDoubleVideoIncome = strArray[4];
+        string strDoubleVideoMaxTime = strArray[5];
+        string strResetGameSpend = strArray[6];
+        string strOffLineRewardGold = strArray[7];
+        string strDicAdmiMoveSpeed = strArray[8];
+        pairs = strDicAdmiMoveSpeed.Split('|');
+        for (int i = 0; i < pairs.Length; i++)
         {
-            if (!string.IsNullOrEmpty(array1[i]))
+            if (!string.IsNullOrEmpty(pairs[i]))
             {
-                string[] array2 = array1[i].Split(',');
-                DicAdmiMoveSpeed[(ActorType)int.Parse(array2[0])] = float.Parse(array2[1], System.Globalization.CultureInfo.InvariantCulture);
+                string[] pair = pairs[i].Split(',');
+                DicAdmiMoveSpeed[(ActorType)int.Parse(pair[0])] = float.Parse(pair[1], System.Globalization.CultureInfo.InvariantCulture);
             }
         }
-        string str10 = strArray[9];
-        array1 = str10.Split('|');
-        for (int i = 0; i < array1.Length; i++)
+        string strDicAdmiWorkSpeed = strArray[9];
+        pairs = strDicAdmiWorkSpeed.Split('|');
+        for (int i = 0; i < pairs.Length; i++)
         {
-            if (!string.IsNullOrEmpty(array1[i]))
+            if (!string.IsNullOrEmpty(pairs[i]))
             {
-                string[] array2 = array1[i].Split(',');
-                DicAdmiWorkSpeed[(ActorType)int.Parse(array2[0])] = float.Parse(array2[1], System.Globalization.CultureInfo.InvariantCulture);
+                string[] pair = pairs[i].Split(',');
+                DicAdmiWorkSpeed[(ActorType)int.Parse(pair[0])] = float.Parse(pair[1], System.Globalization.CultureInfo.InvariantCulture);
             }
         }
-        string str11 = strArray[10];
-        array1 = str11.Split('|');
-        for (int i = 0; i < array1.Length; i++)
+        string strDicAdmiWorkAbility = strArray[10];
+        pairs = strDicAdmiWorkAbility.Split('|');
+        for (int i = 0; i < pairs.Length; i++)
         {
-            if (!string.IsNullOrEmpty(array1[i]))
+            if (!string.IsNullOrEmpty(pairs[i]))
             {
-                string[] array2 = array1[i].Split(',');
-                DicAdmiWorkAbility[(ActorType)int.Parse(array2[0])] = float.Parse(array2[1], System.Globalization.CultureInfo.InvariantCulture);
+                string[] pair = pairs[i].Split(',');
+                DicAdmiWorkAbility[(ActorType)int.Parse(pair[0])] = float.Parse(pair[1], System.Globalization.CultureInfo.InvariantCulture);
             }
         }
-        string str12 = strArray[11];
-        array1 = str12.Split('|');
-        for (int i = 0; i < array1.Length; i++)
+        string strDicAdmiSkillTime = strArray[11];
+        pairs = strDicAdmiSkillTime.Split('|');
+        for (int i = 0; i < pairs.Length; i++)
         {
-            if (!string.IsNullOrEmpty(array1[i]))
+            if (!string.IsNullOrEmpty(pairs[i]))
             {
-                string[] array2 = array1[i].Split(',');
-                DicAdmiSkillTime[(ActorType)int.Parse(array2[0])] = float.Parse(array2[1], System.Globalization.CultureInfo.InvariantCulture);
+                string[] pair = pairs[i].Split(',');
+                DicAdmiSkillTime[(ActorType)int.Parse(pair[0])] = float.Parse(pair[1], System.Globalization.CultureInfo.InvariantCulture);
             }
         }
-        string str13 = strArray[12];
-        array1 = str13.Split('|');
-        for (int i = 0; i < array1.Length; i++)
+        string strDicAdmiCDTime = strArray[12];
+        pairs = strDicAdmiCDTime.Split('|');
+        for (int i = 0; i < pairs.Length; i++)
         {
-            if (!string.IsNullOrEmpty(array1[i]))
+            if (!string.IsNullOrEmpty(pairs[i]))
             {
-                string[] array2 = array1[i].Split(',');
-                DicAdmiCDTime[(ActorType)int.Parse(array2[0])] = float.Parse(array2[1], System.Globalization.CultureInfo.InvariantCulture);
+                string[] pair = pairs[i].Split(',');
+                DicAdmiCDTime[(ActorType)int.Parse(pair[0])] = float.Parse(pair[1], System.Globalization.CultureInfo.InvariantCulture);
             }
         }
-        string str14 = strArray[13];
-        string str15 = strArray[14];
-        array1 = str15.Split('|');
-        for (int i = 0; i < array1.Length; i++)
+        string strHireAdminSpend = strArray[13];
+        string strDicAdmiLevelUpSpend = strArray[14];
+        pairs = strDicAdmiLevelUpSpend.Split('|');
+        for (int i = 0; i < pairs.Length; i++)
         {
-            if (!string.IsNullOrEmpty(array1[i]))
+            if (!string.IsNullOrEmpty(pairs[i]))
             {
-                string[] array2 = array1[i].Split(',');
-                DicAdmiLevelUpSpend[(ActorType)int.Parse(array2[0])] = float.Parse(array2[1], System.Globalization.CultureInfo.InvariantCulture);
+                string[] pair = pairs[i].Split(',');
+                DicAdmiLevelUpSpend[(ActorType)int.Parse(pair[0])] = float.Parse(pair[1], System.Globalization.CultureInfo.InvariantCulture);
             }
         }
         
         // For these single values float.Parse here and the float-to-string in SaveData both
         // follow the current culture. The text must be read under the culture it was written in.
-        RemoveObsTime = float.Parse(str2);
-        RemoveObsSpend = float.Parse(str3);
-        DoubleVideoTime = float.Parse(str4);
-        DoubleVideoIncome = float.Parse(str5);
-        DoubleVideoMaxTime = float.Parse(str6);
-        ResetGameSpend = float.Parse(str7);
-        OffLineRewardGold = float.Parse(str8);
-        HireAdminSpend = float.Parse(str14);
+        RemoveObsTime = float.Parse(strRemoveObsTime);
+        RemoveObsSpend = float.Parse(strRemoveObsSpend);
+        DoubleVideoTime = float.Parse(strDoubleVideoTime);
+        DoubleVideoIncome = float.Parse(strDoubleVideoIncome);
+        DoubleVideoMaxTime = float.Parse(strDoubleVideoMaxTime);
+        ResetGameSpend = float.Parse(strResetGameSpend);
+        OffLineRewardGold = float.Parse(strOffLineRewardGold);
+        HireAdminSpend = float.Parse(strHireAdminSpend);
     }
 
     /// <summary>

@@ -234,28 +234,28 @@ public class ScienceCoinData
     /// </summary>
     public string GetSaveStr()
     {
-        string str = id + ",";
-        string str1 = isUnlock ? "1," : "0,";
-        string str2 = level.ToString();
+        string strId = id + ",";
+        string strUnlock = isUnlock ? "1," : "0,";
+        string strLevel = level.ToString();
 
-        return str + str1 + str2+";";
+        return strId + strUnlock + strLevel+";";
     }
 
     private void SetData(string saveStr)
     {
-        string[] str = saveStr.Split(',');
+        string[] strArray = saveStr.Split(',');
         // The ';' terminator must already be removed by splitting, or the level field fails
         // int.Parse.
-        if (str.Length == 3)
+        if (strArray.Length == 3)
         {
-            string str1 = str[0];
-            string str2 = str[1];
-            string str3 = str[2];
+            string strId = strArray[0];
+            string strUnlock = strArray[1];
+            string strLevel = strArray[2];
             // Fields are set directly, so loading neither re-applies effects nor raises the unlock
             // event. Accumulated effects are restored from ScienceCoinAttribute's own save.
-            level = int.Parse(str3);
-            isUnlock = str2 == "1";
-            id = int.Parse(str1);
+            level = int.Parse(strLevel);
+            isUnlock = strUnlock == "1";
+            id = int.Parse(strId);
             dicDataTemp = Singletons<DataModuleManger>.Instance.GetDataModule<ScienceCoinDataModule>().GetDataListByID(id);
         }
     }
