@@ -98,12 +98,12 @@ public class AdministratorsItem : ItemBase
         {
             picSkillIcon.sprite = ResourceManager.LoadTexture(GameConfigs.DicAdminSkillIcon[data.AdministratorsTemp.SkillType]);
         }
-        string tempValue = string.Empty;
+        string skillDes = string.Empty;
         if (data.AdministratorsTemp.SkillType == SkillType.LevelUpCost)
         {
             // LevelUpCost is a fraction shown as a percentage: 0.25 puts 25 in place of "###".
             float value = data.AdministratorsTemp.GetSkillValue() * 100;
-            tempValue = data.AdministratorsTemp.Data.SkillDes.Replace("###", value.ToString());
+            skillDes = data.AdministratorsTemp.Data.SkillDes.Replace("###", value.ToString());
         }
         else
         {
@@ -121,9 +121,9 @@ public class AdministratorsItem : ItemBase
                     value = data.AdministratorsTemp.GetSkillValue();
                     break;
             }
-            tempValue = data.AdministratorsTemp.Data.SkillDes.Replace("###", value.ToString());
+            skillDes = data.AdministratorsTemp.Data.SkillDes.Replace("###", value.ToString());
         }
-        lblSkillValue.text = tempValue;
+        lblSkillValue.text = skillDes;
         lblWorkState.text = data.IsWork ? "Unassign" : "Assign";
     }
 
@@ -179,7 +179,7 @@ public class AdministratorsItem : ItemBase
         PlaySoundManager.Instance.PlayAudio("AppointmentAdmin");
         // Flipped first so the branches below act on the new state.
         data.IsWork = !data.IsWork;
-        Administrators tempAdmin = null;
+        Administrators oldAdmin = null;
         switch (data.AdministratorsTemp.ActorType)
         {
             case ActorType.ElevatorWorker:
@@ -187,10 +187,10 @@ public class AdministratorsItem : ItemBase
                 {
                     // One manager per actor: the one already working is marked idle before being
                     // replaced.
-                    tempAdmin = GameTools.GetNowActor<ElevatorWorker>(data.AdministratorsTemp.ActorType).NowWorkAdmin;
-                    if (tempAdmin != null)
+                    oldAdmin = GameTools.GetNowActor<ElevatorWorker>(data.AdministratorsTemp.ActorType).NowWorkAdmin;
+                    if (oldAdmin != null)
                     {
-                        tempAdmin.IsWork = false;
+                        oldAdmin.IsWork = false;
                     }
                     GameTools.GetNowActor<ElevatorWorker>(data.AdministratorsTemp.ActorType).NowWorkAdmin = data;
                 }
@@ -205,10 +205,10 @@ public class AdministratorsItem : ItemBase
                 int layer = Singletons<ViewManager>.Instance.GetView<AdministratorsView>().layer;
                 if (data.IsWork)
                 {
-                    tempAdmin = GameTools.GetNowActor<MiningArea>(data.AdministratorsTemp.ActorType).GetMinerByLayer(layer).NowWorkAdmin;
-                    if (tempAdmin != null)
+                    oldAdmin = GameTools.GetNowActor<MiningArea>(data.AdministratorsTemp.ActorType).GetMinerByLayer(layer).NowWorkAdmin;
+                    if (oldAdmin != null)
                     {
-                        tempAdmin.IsWork = false;
+                        oldAdmin.IsWork = false;
                     }
                     GameTools.GetNowActor<MiningArea>(data.AdministratorsTemp.ActorType).GetMinerByLayer(layer).NowWorkAdmin = data;
                 }
@@ -220,10 +220,10 @@ public class AdministratorsItem : ItemBase
             case ActorType.WarehouseWorker:
                 if (data.IsWork)
                 {
-                    tempAdmin = GameTools.GetNowActor<WarehouseWorker>(data.AdministratorsTemp.ActorType).NowWorkAdmin;
-                    if (tempAdmin != null)
+                    oldAdmin = GameTools.GetNowActor<WarehouseWorker>(data.AdministratorsTemp.ActorType).NowWorkAdmin;
+                    if (oldAdmin != null)
                     {
-                        tempAdmin.IsWork = false;
+                        oldAdmin.IsWork = false;
                     }
                     GameTools.GetNowActor<WarehouseWorker>(data.AdministratorsTemp.ActorType).NowWorkAdmin = data;
                 }

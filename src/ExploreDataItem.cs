@@ -67,8 +67,7 @@ public class ExploreDataItem : DataItemBase
                     int weigth = int.Parse(str_1[2]);
                     int minNum = int.Parse(str_1[3]);
                     int maxNum = int.Parse(str_1[4]);
-                    RoundItem item;
-                    item = new RoundItem();
+                    RoundItem item = new RoundItem();
                     item.ItemType = itemType;
                     item.ItemID = itemID;
                     item.Weight = weigth;
@@ -93,8 +92,7 @@ public class ExploreDataItem : DataItemBase
                 int weigth = int.Parse(str_0[2]);
                 int minNum = int.Parse(str_0[3]);
                 int maxNum = int.Parse(str_0[4]);
-                RoundItem item;
-                item = new RoundItem();
+                RoundItem item = new RoundItem();
                 item.ItemType = itemType;
                 item.ItemID = itemID;
                 item.Weight = weigth;

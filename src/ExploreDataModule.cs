@@ -71,8 +71,8 @@ public class ExploreDataModule : DataModuleBase
             int index = GameTools.GetRandomForInt(0, gradeLevelList.Count);
             GradeType gradeType = gradeLevelList[index];
 
-            int index_1 = GameTools.GetRandomForInt(0, dicData[gradeType].Count);
-            list.Add(dicData[gradeType][index_1]);
+            int rowIndex = GameTools.GetRandomForInt(0, dicData[gradeType].Count);
+            list.Add(dicData[gradeType][rowIndex]);
         }
 
         return list;

@@ -79,23 +79,23 @@ public class GuideManager : MonoBehaviour
         }
 
         // Made only once its target is found, so a missing target leaves no finger behind.
-        GameObject guideCircle = Instantiate(ResourceManager.LoadItem<GameObject>("GuideFinger"));
+        GameObject guideFinger = Instantiate(ResourceManager.LoadItem<GameObject>("GuideFinger"));
 
-        guideCircle.transform.parent = target;
+        guideFinger.transform.parent = target;
 
-        TweenPosition tween = guideCircle.GetComponent<TweenPosition>();
+        TweenPosition tween = guideFinger.GetComponent<TweenPosition>();
 
-        guideCircle.transform.localScale = Vector2.one;
+        guideFinger.transform.localScale = Vector2.one;
 
         // The finger sits at the target's top edge and its tween bobs 20 units upward.
-        guideCircle.transform.GetComponent<RectTransform>().anchoredPosition = new Vector2(0, target.GetComponent<RectTransform>().sizeDelta.y / 2);
+        guideFinger.transform.GetComponent<RectTransform>().anchoredPosition = new Vector2(0, target.GetComponent<RectTransform>().sizeDelta.y / 2);
 
-        tween.from = new Vector2(guideCircle.transform.localPosition.x, guideCircle.transform.localPosition.y);
-        tween.to = new Vector2(guideCircle.transform.localPosition.x, guideCircle.transform.localPosition.y + 20);
+        tween.from = new Vector2(guideFinger.transform.localPosition.x, guideFinger.transform.localPosition.y);
+        tween.to = new Vector2(guideFinger.transform.localPosition.x, guideFinger.transform.localPosition.y + 20);
 
-        item.GuideFinger = guideCircle;
+        item.GuideFinger = guideFinger;
 
-        StartCoroutine(YieldSetPos(guideCircle, target, item));
+        StartCoroutine(YieldSetPos(guideFinger, target, item));
     }
 
     IEnumerator YieldSetPos(GameObject obj, Transform target, GuideItem item)
