@@ -113,8 +113,8 @@ public class ExploreDataItem : DataItemBase
         get { return gradeType; }
     }
     /// <summary>
-    /// Finds a group by its position in RewardWeight. Returns null past the end,
-    /// and the index must not be negative.
+    /// Finds a group by its position in RewardWeight. Returns null past the end, and the index
+    /// must not be negative.
     /// </summary>
     public List<RoundItem> GetRewardWeightByIndex(int index)
     {

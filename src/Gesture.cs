@@ -58,8 +58,8 @@ public class Gesture : MonoBehaviour {
         {
             if (Input.GetTouch(0).phase == TouchPhase.Moved)
             {
-                // The first moved frame only records a start point. isDragging is cleared on touch end
-                // and on disable so that a new drag does not jump.
+                // The first moved frame only records a start point. isDragging is cleared on touch
+                // end and on disable so that a new drag does not jump.
                 if (!isDragging)
                 {
                     touchPos1 = Input.mousePosition;

@@ -528,8 +528,8 @@ public class LevelUpView : ViewBase
                 ElevatorWorker actor = GameTools.GetNowActor<ElevatorWorker>(actorType);
                 int nowLevel = actor.Level;
                 int diamond = 0;
-                // Diamonds are summed over levels nowLevel+1 through targetLevel inclusive, capped at
-                // MaxLevel. Level 8 with a step of 10 and max 15 sums levels 9..15.
+                // Diamonds are summed over levels nowLevel+1 through targetLevel inclusive, capped
+                // at MaxLevel. Level 8 with a step of 10 and max 15 sums levels 9..15.
                 targetLevel = nowLevel + selectLeveUp;
                 if (targetLevel > actor.DataTemp.MaxLevel)
                 {
